@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Ixlaria
+{
+	public class PaytableDialog : MonoBehaviour
+	{
+		public PaytableDialog()
+		{
+		}
+	}
+}

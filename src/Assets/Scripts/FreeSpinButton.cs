@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Ixlaria
+{
+    public class FreeCreditsButton : MonoBehaviour
+    {
+
+        // Use this for initialization
+        void Start()
+        {
+
+        }
+
+        public void showTapjoy() {
+        }
+        
+        // Update is called once per frame
+        void Update()
+        {
+            
+        }
+
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace Ixlaria {
+public class PSUIFollowTargetUIOverride : MonoBehaviour {
+	public int X, Y;
+}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Ixlaria
+{
+	public class AdminDialog : MonoBehaviour {
+
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using Ixlaria;
+
+namespace Ixlaria
+{
+public class ProtoData {
+	public string data;
+} 
+}

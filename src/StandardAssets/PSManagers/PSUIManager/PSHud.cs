@@ -1,0 +1,31 @@
+using UnityEngine;
+
+namespace Ixlaria
+{
+    public class PSHud : MonoBehaviour
+    {
+        public PSHudResourceDisplay[] ResourceDisplays;
+
+        // Use this for initialization
+        void Start()
+        {
+
+        }
+
+        /// <summary>
+        /// Returns the Hud Display associated with the given ResourceName
+        /// </summary>
+        public PSHudResourceDisplay GetHudDisplayForResourceName(string resourceName)
+        {
+            PSHudResourceDisplay[] displays = ResourceDisplays;
+            foreach (PSHudResourceDisplay display in displays)
+            {
+                if (display.ResourceName == resourceName)
+                {
+                    return display;
+                }
+            }
+            return null;
+        }
+    }
+}
