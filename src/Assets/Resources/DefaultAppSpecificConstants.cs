@@ -26,6 +26,14 @@ public class DefaultAppSpecificConstants
 		}
 	}
 
+	public static string IronSrcKey
+	{
+		get
+		{
+			return "YOUR_IRONSOURCE_KEY";
+		}
+	}
+
 	public static int AppStartingCurrency
 	{
 		get

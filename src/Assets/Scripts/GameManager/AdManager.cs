@@ -216,7 +216,7 @@ namespace Ixlaria
 				IronSource.Agent.setUserId(userId);
 			}
 
-			IronSource.Agent.init(AppSpecificConstants.IronSrcKey, IronSourceAdUnits.REWARDED_VIDEO, IronSourceAdUnits.INTERSTITIAL);
+			IronSource.Agent.init(DefaultAppSpecificConstants.IronSrcKey, IronSourceAdUnits.REWARDED_VIDEO, IronSourceAdUnits.INTERSTITIAL);
 			IronSource.Agent.loadInterstitial();
 		}
 

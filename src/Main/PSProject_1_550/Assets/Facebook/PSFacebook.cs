@@ -635,9 +635,9 @@ namespace Ixlaria
         }
 
 
-        public FacebookFriend[] GetSuggestedFriends()
+        public FacebookFriendData[] GetSuggestedFriends()
         {
-            FacebookFriend[] suggestedFriends = null;
+            FacebookFriendData[] suggestedFriends = null;
             return suggestedFriends;
         }
             

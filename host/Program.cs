@@ -1,0 +1,48 @@
+// Starts the game as the Unity player would and reads a player's commands, one a line:
+//   click <object name> | wait <seconds> | screen | quit
+// After each command it runs frames and prints the screen as text.
+using System;
+using System.Globalization;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        Play.Start(null);
+        Console.WriteLine(Play.Screen());
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            string command = line.Split(' ')[0];
+            string argument = line.Length > command.Length ? line.Substring(command.Length + 1).Trim() : "";
+            if (command == "quit")
+                break;
+            if (command == "click")
+            {
+                try
+                {
+                    if (!Play.Click(argument))
+                        Console.WriteLine("(nothing to click: " + argument + ")");
+                }
+                catch (Exception e)
+                {
+                    UnityEngine.Debug.LogException(e);
+                }
+                Play.Wait(0.5f);
+            }
+            else if (command == "wait")
+            {
+                Play.Wait(float.Parse(argument, CultureInfo.InvariantCulture));
+            }
+            else if (command != "screen")
+            {
+                Console.WriteLine("commands: click <name>, wait <seconds>, screen, quit");
+                continue;
+            }
+            Console.WriteLine(Play.Screen());
+        }
+        Play.Quit();
+        return 0;
+    }
+}

@@ -1,0 +1,4 @@
+namespace Ixlaria
+{
+    public delegate void LevelUpHandler(PSLevelManager levelManager, ProtoLevel protoLevel);
+}

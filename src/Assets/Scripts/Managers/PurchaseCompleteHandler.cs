@@ -1,0 +1,4 @@
+namespace Ixlaria
+{
+    public delegate void PurchaseCompleteHandler();
+}

@@ -1,0 +1,12 @@
+using TMPro;
+using UnityEngine;
+
+namespace Ixlaria
+{
+	// Shown when the player has logged in to Facebook.
+	public class FacebookLoginCompleteDialog : MonoBehaviour
+	{
+		public TextMeshProUGUI titleLabel;
+		public TextMeshProUGUI summaryLabel;
+	}
+}
