@@ -506,6 +506,34 @@ namespace UnityEngine
             PlayerPrefs.Save();
         }
 
+        /// <summary>Creates a component as Unity does: its constructor where it has one without
+        /// arguments, then serialized strings, lists, arrays and [Serializable] objects left null are
+        /// given empty values, as Unity's serializer gives them.</summary>
+        internal static Component Create(Type type)
+        {
+            object component;
+            try
+            {
+                component = Activator.CreateInstance(type, true);
+            }
+            catch (MissingMethodException)
+            {
+                component = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+            }
+            foreach (FieldInfo field in SerializedFields(type))
+            {
+                if (field.GetValue(component) != null || typeof(Object).IsAssignableFrom(field.FieldType))
+                    continue;
+                if (field.FieldType == typeof(string))
+                    field.SetValue(component, "");
+                else if (field.FieldType.IsArray)
+                    field.SetValue(component, Array.CreateInstance(field.FieldType.GetElementType(), 0));
+                else if (!field.FieldType.IsValueType && field.FieldType.GetConstructor(Type.EmptyTypes) != null)
+                    field.SetValue(component, Activator.CreateInstance(field.FieldType));
+            }
+            return (Component)component;
+        }
+
         // ----- Instantiate -----
 
         internal static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
@@ -575,7 +603,7 @@ namespace UnityEngine
             {
                 if (component is Transform || component.destroyed)
                     continue;
-                Component clone = (Component)Activator.CreateInstance(component.GetType(), true);
+                Component clone = Create(component.GetType());
                 copy.AttachComponent(clone);
                 live.Add(clone);
                 map[component] = clone;

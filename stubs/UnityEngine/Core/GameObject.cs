@@ -129,7 +129,7 @@ namespace UnityEngine
                 if (typeof(RectTransform).IsAssignableFrom(componentType))
                     return transformValue;
             }
-            Component component = (Component)Activator.CreateInstance(componentType, true);
+            Component component = Engine.Create(componentType);
             AttachComponent(component);
             Engine.Added(component);
             return component;

@@ -1,0 +1,57 @@
+using Ixlaria;
+using UnityEngine;
+using Xunit;
+
+// J1, J2: start and lobby, played through the host's scene.
+public class StartTests
+{
+    static long Coins()
+    {
+        return PSGlobals.GetManager<PSPlayer>().GetInventory("currency").GetCount("coin");
+    }
+
+    static PSGameState CurrentState()
+    {
+        return PSGlobals.GetManager<PSGameStateManager>().CurrentState();
+    }
+
+    [Fact]
+    public void FreshStartCreatesTheProfileOpensTheLobbyAndTheNewPlayerOffer()
+    {
+        World.Run(dir =>
+        {
+            Play.Start(dir);
+            Assert.Equal(10000, Coins());
+            Assert.Equal(5, PlayerPrefsX.GetLong("video_poker_bet"));
+            Assert.Equal(1, PlayerPrefs.GetInt("session"));
+            Assert.Equal("Back_5", PlayerPrefs.GetString("video_poker_card_back"));
+            Assert.Equal(3, PlayerPrefs.GetInt("video_poker_deal_speed"));
+            Assert.Equal(1, PlayerPrefs.GetInt("video_poker_hand_count"));
+            Assert.IsType<VideoPokerMenuState>(CurrentState());
+            Assert.NotNull(GameObject.Find("VideoPokerMenuScene"));
+            Assert.Null(Object.FindObjectOfType<NewPlayerOfferDialog>());
+            Play.Wait(1.5f);
+            Assert.NotNull(Object.FindObjectOfType<NewPlayerOfferDialog>());
+            Assert.Equal(0, Engine.ExceptionCount);
+        });
+    }
+
+    [Fact]
+    public void SecondRunRestoresTheProfile()
+    {
+        string dir = World.NewPrefsFolder();
+        World.Run(d =>
+        {
+            Play.Start(d);
+            PSGlobals.GetManager<PSPlayer>().GetInventory("currency").Remove("coin", 1234);
+            PSApplication.SaveProfileToPrefs();
+            Play.Quit();
+        }, dir);
+        World.Run(d =>
+        {
+            Play.Start(d);
+            Assert.Equal(2, PlayerPrefs.GetInt("session"));
+            Assert.Equal(10000 - 1234, Coins());
+        }, dir);
+    }
+}
