@@ -54,4 +54,36 @@ public class StartTests
             Assert.Equal(10000 - 1234, Coins());
         }, dir);
     }
+
+    [Fact]
+    public void DialogsOpenQueueAndCloseThroughTheUIManager()
+    {
+        World.Run(dir =>
+        {
+            Play.Start(dir);
+            Play.Wait(1f);
+            PSUIManager ui = PSUIManager.Instance;
+            GameObject offer = Object.FindObjectOfType<NewPlayerOfferDialog>().gameObject;
+            Assert.True(ui.canvasModalLayer.activeSelf);
+            PSDialog paytable = System.Array.Find(ui.CustomDialogs, d => d.GetComponent<PaytableDialog>() != null);
+            Assert.Null(ui.OpenDialog(paytable, true));
+            Play.Wait(1f);
+            Assert.Null(Object.FindObjectOfType<PaytableDialog>());
+
+            bool closed = false;
+            offer.GetComponent<PSDialog>().CloseDelegate = () => closed = true;
+            ui.CloseDialog(offer);
+            Assert.True(closed);
+            Assert.NotNull(Object.FindObjectOfType<PaytableDialog>());
+            Assert.True(offer != null);
+            Play.Wait(1.1f);
+            Assert.True(offer == null);
+
+            ui.CloseDialog(Object.FindObjectOfType<PaytableDialog>().gameObject);
+            Play.Wait(1.1f);
+            Assert.Null(Object.FindObjectOfType<PaytableDialog>());
+            Assert.False(ui.canvasModalLayer.activeSelf);
+            Assert.Equal(0, Engine.ExceptionCount);
+        });
+    }
 }
