@@ -1,4 +1,3 @@
-using TMPro;
 using UnityEngine;
 
 namespace Ixlaria
@@ -6,7 +5,5 @@ namespace Ixlaria
 	// Shown when the player has logged in to Facebook.
 	public class FacebookLoginCompleteDialog : MonoBehaviour
 	{
-		public TextMeshProUGUI titleLabel;
-		public TextMeshProUGUI summaryLabel;
 	}
 }

@@ -9,11 +9,6 @@ namespace Ixlaria
         public GameObject badge;
         public TextMeshProUGUI badgeLabel;
 
-        void Start()
-        {
-            InitBadge();
-        }
-
         public void InitBadge()
         {
             int giftCount = PSGiftManager.Instance.GetGiftCount();

@@ -1,3 +1,4 @@
+using TMPro;
 using UnityEngine;
 
 namespace Ixlaria
@@ -6,6 +7,7 @@ namespace Ixlaria
     public class SendGiftCell : MonoBehaviour
     {
         public string facebookId;
+        public TextMeshProUGUI friendName;
 
         public void OnSendGift()
         {
