@@ -143,4 +143,126 @@ public class SettingsTests
             Assert.Equal(0, Engine.ExceptionCount);
         }, dir);
     }
+
+    [Theory]
+    [InlineData("5")]
+    [InlineData("3")]
+    public void RatingOpensTheHighOrLowDialogAndClosingItAddsCoins(string stars)
+    {
+        World.Run((dir, rating) =>
+        {
+            Play.Start(dir);
+            long coins = Coins();
+            PSUIManager.Instance.OpenCustomDialog<ReviewPrePromtDialog>();
+            Play.Wait(0.1f);
+            Assert.False(Play.Click("SubmitRating"));
+            Assert.True(Play.Click("Star5"));
+            Assert.True(Play.Click("Star" + rating));
+            for (int i = 1; i <= 5; i++)
+                Assert.Equal(i <= int.Parse(rating), IsOn("Star" + i));
+            Assert.True(Play.Click("SubmitRating"));
+            Play.Wait(1.5f);
+            Assert.Null(Object.FindObjectOfType<ReviewPrePromtDialog>());
+            Assert.Equal(int.Parse(rating), PlayerPrefs.GetInt("app_rating"));
+            Assert.Equal("1.0", PlayerPrefs.GetString("app_rated_version"));
+            if (rating == "5")
+            {
+                Assert.Null(Object.FindObjectOfType<ReviewLowDialog>());
+                Assert.True(Play.Click("RateButton"));
+                Assert.Equal(RatePage, Application.lastOpenedURL);
+                Assert.True(Play.Click("ReviewHighClose"));
+            }
+            else
+            {
+                Assert.Null(Object.FindObjectOfType<ReviewHighDialog>());
+                Assert.True(Play.Click("SupportEmailButton"));
+                string url = Application.lastOpenedURL;
+                Assert.StartsWith("mailto:support@game.example?subject=Rating%20Feedback&body=", url);
+                foreach (string part in new[] { "Bundle%3a%20com.welsafen.keno4card", "Build%20Number%3a%201", "Platform%3a%20Android",
+                    "User%20ID%3a%20" + PlayerPrefs.GetString("user_id"), "Device%20Model%3a%20" })
+                    Assert.Contains(part, url);
+                Assert.True(Play.Click("ReviewLowClose"));
+            }
+            Assert.Equal(coins + 5000, Coins());
+            Assert.Equal(coins + 5000, PlayerPrefsX.GetLong("currency"));
+            Assert.Equal(0, Engine.ExceptionCount);
+        }, stars);
+    }
+
+    [Fact]
+    public void SupportAwardsForThisUserShowOnceAndAddTheirCoinsWhenClosed()
+    {
+        World.Run(dir =>
+        {
+            Play.Start(dir);
+            Play.Wait(3f);
+            long coins = Coins();
+            string user = PlayerPrefs.GetString("user_id");
+            RemoteSettings.Set("user_support_awards", "{ \"" + user + "\" : { \"72\" : { \"message\" : \"i win!\", \"amount\" : 1000 }, "
+                + "\"42\" : { \"amount\" : 2000 } }, \"someone-else\" : { \"91\" : { \"amount\" : 500 } } }");
+            RemoteSettings.ForceUpdate();
+            Play.Wait(1f);
+            string screen = Play.Screen();
+            Assert.Contains("SummaryLabel: i win! 1000", screen);
+            Assert.Contains("SummaryLabel: You've been awarded: 2000", screen);
+            Assert.Equal(coins, Coins());
+            while (Play.Click("TapjoyAwardClose"))
+                Play.Wait(1.5f);
+            Assert.Equal(coins + 3000, Coins());
+
+            RemoteSettings.ForceUpdate();
+            Play.Wait(1f);
+            Assert.Null(Object.FindObjectOfType<TapjoyAwardDialog>());
+            Assert.Equal(coins + 3000, Coins());
+            Assert.Equal(0, Engine.ExceptionCount);
+        });
+    }
+
+    [Fact]
+    public void BugReportIsSentWithTheFormAndUserDataThenTheSupportEmailOpens()
+    {
+        World.Run(dir =>
+        {
+            Play.Start(dir);
+            BugReportDialog dialog = PSUIManager.Instance.OpenCustomDialog<BugReportDialog>();
+            Play.Wait(0.2f);
+            Assert.Equal(BugReportingState.ShowingForm, dialog.State);
+            Assert.Contains(dialog.CurrentBugReport.Dimensions, v => v.Name == "Platform.Version" && v.Value == "Android.1.0");
+            dialog.SummaryInput.text = "Cards stuck";
+            dialog.DescriptionInput.text = "After the deal";
+            Assert.True(Play.Click("SubmitBugReport"));
+            Play.Wait(1.5f);
+            Assert.Null(Object.FindObjectOfType<BugReportDialog>());
+
+            string report = File.ReadAllText(Directory.GetFiles(Path.Combine(dir, "BugReports"))[0]);
+            foreach (string part in new[] { "Cards stuck", "After the deal", PlayerPrefs.GetString("user_id"), "com.welsafen.keno4card", "purchase_total_count" })
+                Assert.Contains(part, report);
+            string url = Application.lastOpenedURL;
+            Assert.StartsWith("mailto:support@game.example?subject=Help%20Request%3a%20", url);
+            foreach (string part in new[] { "Cards%20stuck", "Version%3a%201.0.1", "User%20ID%3a%20" + PlayerPrefs.GetString("user_id"), "Session%3a%201" })
+                Assert.Contains(part, url);
+            Assert.Equal(0, Engine.ExceptionCount);
+        });
+    }
+
+    [Fact]
+    public void BugReportSendFailureShowsAndKeepsTheForm()
+    {
+        World.Run(dir =>
+        {
+            Play.Start(dir);
+            UnityBugReporting.FailSendsForTests = true;
+            BugReportDialog dialog = PSUIManager.Instance.OpenCustomDialog<BugReportDialog>();
+            Play.Wait(0.2f);
+            dialog.SummaryInput.text = "Cards stuck";
+            Assert.True(Play.Click("SubmitBugReport"));
+            Play.Wait(1.5f);
+            Assert.Contains("TitleLabel: Send Failure", Play.Screen());
+            Assert.NotNull(Object.FindObjectOfType<BugReportDialog>());
+            Assert.False(dialog.IsSubmitting());
+            Assert.Null(Application.lastOpenedURL);
+            Assert.False(Directory.Exists(Path.Combine(dir, "BugReports")));
+            Assert.Equal(0, Engine.ExceptionCount);
+        });
+    }
 }
