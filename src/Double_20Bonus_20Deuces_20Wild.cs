@@ -41,12 +41,12 @@ public class DoubleBonusDeucesWild : VideoPokerGame
         }
         if ((four && wilds == 1) || (three && wilds == 2) || (two == 1 && wilds == 3))
         {
-            for (int i = 2; i <= 5; i++)
+            for (int i = 2; i <= 4; i++)
             {
                 if (numInRank[i] >= 1)
                     return PokerHandType.FIVE_LOW;
             }
-            for (int i = 6; i <= 12; i++)
+            for (int i = 5; i <= 12; i++)
             {
                 if (numInRank[i] >= 1)
                     return PokerHandType.FIVE_HIGH;

@@ -21,6 +21,7 @@ public class VideoPokerGame : MonoBehaviour
 	protected int maxRank, minRank; // highest and lowest rank scores
 	protected int numSuited = 1; // pair suited count
 	protected int wilds = 0;	// number of wilds in current hand
+	protected int deuces = 0;	// number of wild deuces in current hand
 	public int jokersWild { get; set; }
 	protected bool blackjack = false; // hand contains JACK OF SPADES or JACK OF CLUBS 
 	protected int numConsec = 0; // consecutive cards
@@ -167,6 +168,7 @@ public class VideoPokerGame : MonoBehaviour
 		maxRank = 0;
 		minRank = 13;
 		wilds = 0;
+		deuces = 0;
 		numConsec = 0;
         numSuited = 1;
         highestStraightCard = 0;
@@ -176,6 +178,7 @@ public class VideoPokerGame : MonoBehaviour
 			if(deucesWild && c.rank == Card.Rank.Two)
             {
 				wilds++;
+				deuces++;
             }
 			else if(jokersWild > 0 && c.rank == Card.Rank.Joker)
             {
@@ -265,7 +268,7 @@ public class VideoPokerGame : MonoBehaviour
 		
 		int rank = 1;
 		// catch ace (only matters for straights)
-		while(numInRank[rank] == 0) rank++;
+		while(rank <= 13 && numInRank[rank] == 0) rank++;
 		while(rank <= 13 && numInRank[rank] > 0) // "loop" for wraparound
 		{
 			rank++;

@@ -32,9 +32,9 @@ public class DeucesAndJokerPoker : VideoPokerGame {
                 return PokerHandType.ROYAL_FLUSH;
             }
             return PokerHandType.STRAIGHT_FLUSH;
-        } else if (numInRank[1] == 4) {
+        } else if (deuces == 4) {
             // four deuces + joker
-            if (numInRank[0] == 1) {
+            if (wilds == 5) {
                 return PokerHandType.FOUR_DEUCES_PLUS_JOKER;
             }
             return PokerHandType.FOUR_DEUCES;

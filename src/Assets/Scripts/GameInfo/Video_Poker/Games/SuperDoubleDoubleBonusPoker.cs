@@ -52,7 +52,7 @@ public class SuperDoubleDoubleBonusPoker : VideoPokerGame
                         return PokerHandType.FOUR_ACES_FACE;
                     }
                 }
-                return PokerHandType.FOUR_ACES_HIGH_CARD;
+                return PokerHandType.FOUR_ACES;
             }
             for (int i = (int)Card.CardValue.JACK; i <= (int)Card.CardValue.KING; i++)
             {
