@@ -1,11 +1,12 @@
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Ixlaria
 {
-    // One keno card: the numbers picked on it (1 to 80, at most 10), its bet multiple (1 to 10),
-    // the balls it hit in the last game and what they pay per credit bet.
+    // One keno card: the numbers picked on it (1 to 80, at most 10), its bet multiple (1 to 10, bet one steps past 10 to none),
+    // the balls it hit in the last game and what they pay per credit bet. Its number cells show the picks and the hits.
     public class KenoPaytableView : MonoBehaviour
     {
         public const int MAX_PICKS = 10;
@@ -28,6 +29,7 @@ namespace Ixlaria
         };
 
         public int pickCount;
+        public Image[] numberCells;
 
         private List<int> picks = new List<int>();
         private List<int> hits = new List<int>();
@@ -52,6 +54,7 @@ namespace Ixlaria
                 picks.Add(number);
             }
             updatePickCount();
+            showCells();
         }
 
         // picks again as many numbers as are picked now, or the most when none are
@@ -100,7 +103,7 @@ namespace Ixlaria
 
         public void ClickBet1()
         {
-            betMultiple = betMultiple >= MAX_BET_MULTIPLE ? 1 : betMultiple + 1;
+            betMultiple = betMultiple >= MAX_BET_MULTIPLE ? 0 : betMultiple + 1;
         }
 
         public void ClickBetMax()
@@ -128,6 +131,7 @@ namespace Ixlaria
         {
             hits.Clear();
             lastBallHit = false;
+            showCells();
         }
 
         // a drawn ball; true when it is one of this card's numbers
@@ -137,6 +141,10 @@ namespace Ixlaria
             if (hit)
             {
                 hits.Add(number);
+                kenoPick.AppendCallback(() =>
+                {
+                    numberCells[number - 1].color = new Color(1, 0, 0);
+                });
             }
             lastBallHit = hit;
             return hit;
@@ -166,6 +174,15 @@ namespace Ixlaria
         public void setUIEnabled(bool isEnabled)
         {
             uiEnabled = isEnabled;
+        }
+
+        // picked cells yellow, the others white
+        private void showCells()
+        {
+            for (int i = 0; i < numberCells.Length; i++)
+            {
+                numberCells[i].color = picks.Contains(i + 1) ? new Color(1, 1, 0) : Color.white;
+            }
         }
     }
 }

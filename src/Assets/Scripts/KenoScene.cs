@@ -665,7 +665,7 @@ namespace Ixlaria
 
 
                 var iv = ctr;
-                ballObject.GetComponentInChildren<TextMeshPro>().text = kn.ToString();
+                ballObject.GetComponentInChildren<TextMeshPro>(true).text = kn.ToString();
                 ballObject.gameObject.SetActive(true);
                 int yPos = (iv / 2) * (int)ballObject.bounds.size.y - 5 * ((int)ballObject.bounds.size.y) + ((int)ballObject.bounds.size.y) / 2;
 
