@@ -102,7 +102,7 @@ public class KenoTests
             Assert.True(Play.Click("EraseButton"));
             Assert.True(Play.Click("BetMaxButton"));
             Assert.Equal("You must pick at least 1 number", Object.FindObjectOfType<TapjoyAwardDialog>().summaryLabel.text);
-            Assert.True(Play.Click("CloseButton"));
+            Assert.True(Play.Click("TapjoyAwardClose"));
             Play.Wait(1f);
             Assert.Null(Object.FindObjectOfType<TapjoyAwardDialog>());
 
