@@ -13,6 +13,24 @@ namespace Ixlaria
         public GameObject DooberAnchor;
         public TextMeshProUGUI AmountLabel;
 
+        void Start()
+        {
+            PSEngineNotifications.ResourceChanged += OnResourceChanged;
+        }
+
+        void OnDestroy()
+        {
+            PSEngineNotifications.ResourceChanged -= OnResourceChanged;
+        }
+
+        private void OnResourceChanged(string inventoryName, string itemName, long amount, long delta)
+        {
+            if (itemName == ResourceName)
+            {
+                SetDisplayAmount(amount);
+            }
+        }
+
         public virtual long tweenedAmount
         {
             get

@@ -1401,16 +1401,16 @@ namespace Ixlaria
 
 						if (!dealing)
 						{
-							if (flashingInfo.GetComponentInChildren<TextMeshProUGUI>().text == "Good Luck")
+							if (flashingInfo.GetComponentInChildren<TextMeshProUGUI>(true).text == "Good Luck")
                             {
 
 
-								flashingInfo.GetComponentInChildren<TextMeshProUGUI>().text = "Play 5 Credits";
+								flashingInfo.GetComponentInChildren<TextMeshProUGUI>(true).text = "Play 5 Credits";
 
 							}
 							else
                             {
-								flashingInfo.GetComponentInChildren<TextMeshProUGUI>().text = "Good Luck";
+								flashingInfo.GetComponentInChildren<TextMeshProUGUI>(true).text = "Good Luck";
 
 							}
 
