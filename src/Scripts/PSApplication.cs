@@ -226,7 +226,7 @@ public class PSApplication : MonoBehaviour {
 		gameItems = player.GetInventory("currency");
 		
 		if(gameItems) {
-			if(PlayerPrefs.HasKey("xp")){
+			if(PlayerPrefs.HasKey("xp_lowBits")){
 				gameItems.SetValueSilently("xp", PlayerPrefsX.GetLong("xp"));
 			}
 			if(PlayerPrefs.HasKey("level")){

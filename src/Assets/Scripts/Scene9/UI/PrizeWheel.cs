@@ -11,7 +11,6 @@ namespace Ixlaria
 	{
 		public GameObject wheelWedge;
 		public PrizeFlipper flipper;
-		public float spinTime = 3f;
 
 		void Start ()
 		{
@@ -29,7 +28,7 @@ namespace Ixlaria
 		IEnumerator SpinAndStop ()
 		{
 			Spin (SpinComplete);
-			yield return new WaitForSeconds (spinTime);
+			yield return new WaitForSeconds (3f);
 			StartCoroutine (StopSpinAtWedgeIndex (UnityEngine.Random.Range (0, wheelSections)));
 		}
 
@@ -49,9 +48,6 @@ namespace Ixlaria
 
 		public override void ApplyTreatmentToWedgeAtIndex (GameObject wedgeGO, int index)
 		{
-			if (wedgeGO == null) {
-				return;
-			}
 			wedgeGO.GetComponent<Image> ().color = wedgeIndexColors [index];
 			wedgeGO.GetComponentInChildren<TextMeshProUGUI> ().text = wheelValues [index].ToString ();
 		}

@@ -1,0 +1,204 @@
+using System;
+using System.Linq;
+using Ixlaria;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+// J12 hourly bonus, J13 daily bonus wheel, J14 XP and level up, J22 bonus game dialog, through the host's scene.
+public class BonusTests
+{
+    static PSInventory Currency()
+    {
+        return PSGlobals.GetManager<PSPlayer>().GetInventory("currency");
+    }
+
+    static string Text(string name)
+    {
+        return GameObject.Find(name).GetComponent<TMP_Text>().text;
+    }
+
+    static bool Shown(string name)
+    {
+        return GameObject.Find(name) != null;
+    }
+
+    static long Ticks(string key)
+    {
+        return Convert.ToInt64(PlayerPrefs.GetString(key));
+    }
+
+    static void Near(DateTime expected, long ticks)
+    {
+        Assert.InRange(ticks, expected.AddMinutes(-1).Ticks, expected.AddMinutes(1).Ticks);
+    }
+
+    /// <summary>Prefs a returning player holds before the game starts (a profile, and the given session count so far).</summary>
+    static void Returning(string dir, int sessions)
+    {
+        Application.persistentDataPath = dir;
+        PlayerPrefs.SetString("user_id", "returning-player");
+        PlayerPrefs.SetInt("level", 1);
+        PlayerPrefsX.SetLong("currency", 10000);
+        PlayerPrefs.SetInt("session", sessions);
+    }
+
+    [Fact]
+    public void HourlyBonusSendsDoobersThatCreditTheHudThenCountsDownAndAsksForARatingNextSession()
+    {
+        string dir = World.NewPrefsFolder();
+        World.Run(d =>
+        {
+            Play.Start(d);
+            Assert.Equal("COLLECT", Text("BonusLabel"));
+            Assert.True(Shown("NormalBonusButton"));
+            Assert.False(Shown("ReviewBonusButton") || Shown("SpeedUpBonusButton"));
+            Assert.True(Play.Click("NormalBonusButton"));
+            Assert.Equal(10, GameObject.Find("CanvasDoober").GetComponentsInChildren<PSBonusResource>().Length);
+            Assert.Equal(10000, Currency().GetCount("coin"));
+            Assert.StartsWith("01:59:5", Text("BonusLabel"));
+            Near(DateTime.UtcNow.AddHours(2), Ticks("bonus_time"));
+            Play.Wait(3f);
+            Assert.Empty(GameObject.Find("CanvasDoober").GetComponentsInChildren<PSBonusResource>());
+            Assert.Equal(15000, Currency().GetCount("coin"));
+            Assert.Equal(15000, PlayerPrefsX.GetLong("currency"));
+            Assert.True(Shown("NormalBonusButton"));
+            Play.Click("NormalBonusButton");
+            Play.Wait(3f);
+            Assert.Equal(15000, Currency().GetCount("coin"));
+            Assert.Null(UnityEngine.Object.FindObjectOfType<ReviewPrePromtDialog>());
+            Assert.Equal(0, Engine.ExceptionCount);
+            Play.Quit();
+        }, dir);
+        World.Run(d =>
+        {
+            Play.Start(d);
+            Assert.StartsWith("01:59:", Text("BonusLabel"));
+            Assert.True(Shown("ReviewBonusButton"));
+            Assert.False(Shown("NormalBonusButton") || Shown("SpeedUpBonusButton"));
+            Assert.True(Play.Click("ReviewBonusButton"));
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<ReviewPrePromtDialog>());
+            Assert.Equal(15000, Currency().GetCount("coin"));
+            Assert.Equal(0, Engine.ExceptionCount);
+        }, dir);
+    }
+
+    [Fact]
+    public void SpeedUpWithARewardedVideoMakesTheHourlyBonusReady()
+    {
+        World.Run(dir =>
+        {
+            Returning(dir, 3);
+            PlayerPrefs.SetInt("app_rating", 5);
+            PlayerPrefs.SetString("bonus_time", DateTime.UtcNow.AddHours(1).Ticks.ToString());
+            PlayerPrefs.SetString("speed_up_cooldown_time", "0");
+            Play.Start(dir);
+            Assert.True(Shown("SpeedUpBonusButton"));
+            Assert.False(Shown("NormalBonusButton") || Shown("ReviewBonusButton"));
+            Assert.StartsWith("00:59:", Text("BonusLabel"));
+            IronSource.RewardedVideoAvailableForTests = true;
+            Assert.True(Play.Click("SpeedUpBonusButton"));
+            Play.Wait(0.5f);
+            Assert.Equal("COLLECT", Text("BonusLabel"));
+            Assert.True(Shown("NormalBonusButton"));
+            Assert.False(Shown("SpeedUpBonusButton"));
+            Near(DateTime.UtcNow.AddDays(1), Ticks("speed_up_cooldown_time"));
+            Play.Click("NormalBonusButton");
+            Play.Wait(3f);
+            Assert.Equal(15000, Currency().GetCount("coin"));
+            Assert.Equal(0, Engine.ExceptionCount);
+        });
+    }
+
+    static readonly long[] WheelValues = { 10000, 2000, 5000, 1000, 7500, 3000, 9000, 5000, 8000, 1500 };
+
+    /// <summary>Opens the daily bonus, spins and waits for the result window's count-up; answers the spin value.</summary>
+    static long SpinDailyBonus()
+    {
+        Assert.True(Play.Click("DailyBonusButton"));
+        Assert.False(Shown("DailyBonusButton"));
+        Play.Wait(1f);
+        DailyBonusWheel wheel = UnityEngine.Object.FindObjectOfType<DailyBonusWheel>();
+        Assert.True(Play.Click("DailySpinButton"));
+        Play.Wait(2.9f);
+        Assert.True(wheel.IsSpinning());
+        Assert.False(Shown("ResultWindow"));
+        Play.Wait(40f);
+        Assert.False(wheel.IsSpinning());
+        long spin = long.Parse(Text("SpinValue"));
+        Assert.Contains(spin, WheelValues);
+        Assert.Equal("0", Text("FriendValue"));
+        return spin;
+    }
+
+    [Fact]
+    public void DailyBonusSpinShowsSpinFriendsAndStreakThenCollectsTheTotalForTomorrow()
+    {
+        World.Run(dir =>
+        {
+            Play.Start(dir);
+            long spin = SpinDailyBonus();
+            Assert.Equal("100", Text("StreakValue"));
+            Assert.Equal((spin + 100).ToString(), Text("TotalValue"));
+            Assert.False(Shown("DailyDoubleButton"));
+            Assert.True(Play.Click("DailyCollectButton"));
+            Assert.Equal(10000 + spin + 100, Currency().GetCount("coin"));
+            Assert.Equal(10000 + spin + 100, PlayerPrefsX.GetLong("currency"));
+            Near(DateTime.UtcNow.AddDays(1), Ticks("next_daily_bonus_time"));
+            Assert.Equal(1, PlayerPrefs.GetInt("daily_bonus_streak"));
+            Play.Wait(2f);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<DailyBonusDialog>());
+            Assert.Equal(0, Engine.ExceptionCount);
+        });
+    }
+
+    [Fact]
+    public void DailyBonusButtonIsHiddenUntilTheNextBonusIsDue()
+    {
+        World.Run(dir =>
+        {
+            Application.persistentDataPath = dir;
+            PlayerPrefs.SetString("next_daily_bonus_time", DateTime.UtcNow.AddHours(1).Ticks.ToString());
+            Play.Start(dir);
+            Assert.False(Shown("DailyBonusButton"));
+        });
+    }
+
+    [Theory]
+    [InlineData(1, 3, 4)]   // collected within 24 h of the due time: the streak goes on
+    [InlineData(25, 3, 1)]  // later: it starts again
+    public void DailyBonusStreakIsKeptWithinADayOfTheDueTime(int hoursSinceDue, int streak, int newStreak)
+    {
+        World.Run((dir, data) =>
+        {
+            int[] v = data.Split(' ').Select(int.Parse).ToArray();
+            Application.persistentDataPath = dir;
+            PlayerPrefs.SetString("next_daily_bonus_time", DateTime.UtcNow.AddHours(-v[0]).Ticks.ToString());
+            PlayerPrefs.SetInt("daily_bonus_streak", v[1]);
+            Play.Start(dir);
+            long spin = SpinDailyBonus();
+            Assert.Equal((v[2] * 100).ToString(), Text("StreakValue"));
+            Play.Click("DailyCollectButton");
+            Assert.Equal(10000 + spin + v[2] * 100, Currency().GetCount("coin"));
+            Assert.Equal(v[2], PlayerPrefs.GetInt("daily_bonus_streak"));
+        }, hoursSinceDue + " " + streak + " " + newStreak);
+    }
+
+    [Fact]
+    public void DailyBonusDoubledWithARewardedVideoAddsTwiceTheTotal()
+    {
+        World.Run(dir =>
+        {
+            Play.Start(dir);
+            PlayerPrefs.SetString("player_creation_time", DateTime.UtcNow.AddDays(-4).Ticks.ToString());
+            IronSource.RewardedVideoAvailableForTests = true;
+            long spin = SpinDailyBonus();
+            Assert.False(Shown("DailyCollectButton"));
+            Assert.True(Shown("DailyNormalCollectButton"));
+            Assert.True(Play.Click("DailyDoubleButton"));
+            Assert.Equal(10000 + 2 * (spin + 100), Currency().GetCount("coin"));
+            Assert.Equal(1, PlayerPrefs.GetInt("daily_bonus_streak"));
+            Assert.Equal(0, Engine.ExceptionCount);
+        });
+    }
+}
