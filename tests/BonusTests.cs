@@ -201,4 +201,98 @@ public class BonusTests
             Assert.Equal(0, Engine.ExceptionCount);
         });
     }
+
+    static long levelUps;
+
+    [Fact]
+    public void XpFromDealsRaisesTheLevelAndTheLevelUpEvent()
+    {
+        World.Run(dir =>
+        {
+            Play.Start(dir);
+            PSLevelManager.LevelUp += (manager, level) => levelUps = level.level;
+            for (int deal = 0; deal < 19; deal++)
+                Currency().Add("xp", 1); // as each deal does
+            Assert.Equal(1, Currency().GetCount("level"));
+            Assert.Equal(0, levelUps);
+            Currency().Add("xp", 1);
+            Assert.Equal(2, Currency().GetCount("level"));
+            Assert.Equal(2, levelUps);
+            Play.Wait(8f);
+            Assert.Equal(2, PlayerPrefsX.GetLong("level"));
+            Assert.Equal(20, PlayerPrefsX.GetLong("xp"));
+        });
+    }
+
+    [Theory]
+    [InlineData(50, 1, 50, 3)]   // more xp than its level: the level rises
+    [InlineData(10, 5, 160, 5)]  // a level above its xp: the xp rises to the level's requirement
+    public void RestoredProfileIsNormalizedToItsXp(long xp, long level, long normalXp, long normalLevel)
+    {
+        World.Run((dir, data) =>
+        {
+            long[] v = data.Split(' ').Select(long.Parse).ToArray();
+            Returning(dir, 1);
+            PlayerPrefsX.SetLong("xp", v[0]);
+            PlayerPrefsX.SetLong("level", v[1]);
+            Play.Start(dir);
+            Assert.Equal(v[2], Currency().GetCount("xp"));
+            Assert.Equal(v[3], Currency().GetCount("level"));
+        }, xp + " " + level + " " + normalXp + " " + normalLevel);
+    }
+
+    [Theory]
+    [InlineData(2, "Max Bet Increased!", "LevelUpOkButton")]
+    [InlineData(3, "Bets earn more diamonds", "LevelUpOkButton")]
+    [InlineData(4, "Super Coin Bonus! 100", "LevelUpOkButton")]
+    [InlineData(8, "Unlock new slot machine!", "LevelUpNewSlotButton")]
+    public void LevelUpDialogShowsWhatTheLevelUnlocks(int level, string summary, string button)
+    {
+        World.Run((dir, data) =>
+        {
+            string[] v = data.Split('|');
+            Play.Start(dir);
+            PSUIManager.Instance.OpenCustomDialog<LevelUpDialog>().SetLevelUnlocked(int.Parse(v[0]));
+            Assert.Equal(v[1], Text("LevelUpSummaryLabel"));
+            Assert.True(Shown(v[2]));
+            Assert.Equal(v[2] == "LevelUpNewSlotButton", Shown("LevelUpNoThanksButton"));
+            Assert.Equal(v[0] == "3" ? 2 : 0, PlayerPrefsX.GetLong("xp_multiple"));
+            Assert.True(Play.Click(v[2]));
+            Play.Wait(1f);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<LevelUpDialog>());
+            Assert.Equal(0, Engine.ExceptionCount);
+        }, level + "|" + summary + "|" + button);
+    }
+
+    static long closedWith = -1;
+
+    [Fact]
+    public void BonusGameWheelStopsOnAPrizeThatTheCompleteDialogShowsAndTheCloseEventHands()
+    {
+        World.Run(dir =>
+        {
+            Play.Start(dir);
+            PSGameNotifications.DoubleUpCloseEventHandler += result => closedWith = result;
+            PSUIManager.Instance.OpenCustomDialog<BonusGameDialog>();
+            Play.Wait(1f);
+            PrizeWheel wheel = UnityEngine.Object.FindObjectOfType<PrizeWheel>();
+            Assert.True(Play.Click("BonusSpinButton"));
+            Assert.Equal("$0", Text("WinTotal"));
+            Play.Wait(2.9f);
+            Assert.True(wheel.IsSpinning());
+            Play.Wait(30f);
+            Assert.False(wheel.IsSpinning());
+            long won = UnityEngine.Object.FindObjectOfType<PrizeFlipper>().ptsVal;
+            Assert.Contains(won, WheelValues);
+            Assert.Equal("$" + won, Text("WinTotal"));
+            Assert.Equal("You won \n" + won, Text("BonusCompleteSummaryLabel"));
+            Assert.Equal(-1, closedWith);
+            Assert.True(Play.Click("BonusCompleteCloseButton"));
+            Assert.Equal(won, closedWith);
+            Play.Wait(2f);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<BonusGameDialog>());
+            Assert.Null(UnityEngine.Object.FindObjectOfType<BonusCompleteDialog>());
+            Assert.Equal(0, Engine.ExceptionCount);
+        });
+    }
 }
