@@ -82,6 +82,12 @@ public class SocialTests
 
             Play.Click("GiftsButton");
             Assert.Contains("TitleLabel: Gifts", Play.Screen());
+
+            Assert.True(Play.Click("DailyBonusButton"));
+            Play.Wait(1f);
+            Assert.True(Play.Click("DailySpinButton"));
+            Play.Wait(45f);
+            Assert.Contains("FriendValue: 200", Play.Screen());
             Assert.Equal(0, Engine.ExceptionCount);
         });
     }

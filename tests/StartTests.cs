@@ -86,4 +86,22 @@ public class StartTests
             Assert.Equal(0, Engine.ExceptionCount);
         });
     }
+
+    [Fact]
+    public void KenoIsReachedFromTheLobbyAndItsMenuReturns()
+    {
+        World.Run(dir =>
+        {
+            Play.Start(dir);
+            Assert.True(Play.Click("KenoButton"));
+            Play.Wait(1f);
+            Assert.IsType<KenoState>(CurrentState());
+            Assert.NotNull(GameObject.Find("CanvasKeno"));
+            Assert.True(Play.Click("MenuButton"));
+            Play.Wait(1f);
+            Assert.IsType<VideoPokerMenuState>(CurrentState());
+            Assert.Null(GameObject.Find("CanvasKeno"));
+            Assert.Equal(0, Engine.ExceptionCount);
+        });
+    }
 }
