@@ -38,16 +38,6 @@ public class IronSourceError
         description = errorDescription;
     }
 
-    public int getCode()
-    {
-        return code;
-    }
-
-    public string getDescription()
-    {
-        return description;
-    }
-
     public override string ToString()
     {
         return code + " : " + description;
@@ -70,16 +60,6 @@ public class IronSourcePlacement
     public string getPlacementName()
     {
         return placementName;
-    }
-
-    public string getRewardName()
-    {
-        return rewardName;
-    }
-
-    public int getRewardAmount()
-    {
-        return rewardAmount;
     }
 
     public override string ToString()

@@ -94,11 +94,6 @@ namespace UnityEngine.Purchasing
         public string transactionID { get; internal set; }
         public string receipt { get; internal set; }
 
-        public bool hasReceipt
-        {
-            get { return !string.IsNullOrEmpty(receipt); }
-        }
-
         public Product(ProductDefinition definition, ProductMetadata metadata, bool availableToPurchase)
         {
             this.definition = definition;

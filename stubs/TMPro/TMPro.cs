@@ -95,12 +95,6 @@ namespace TMPro
             set { m_fontSize = value; }
         }
 
-        public bool enableAutoSizing
-        {
-            get { return m_enableAutoSizing; }
-            set { m_enableAutoSizing = value; }
-        }
-
         public TextAlignmentOptions alignment
         {
             get { return m_textAlignment; }

@@ -11,11 +11,6 @@ namespace UnityEngine.EventSystems
         {
             return isActiveAndEnabled;
         }
-
-        public bool IsDestroyed()
-        {
-            return this == null;
-        }
     }
 
     // The scene's event system; the first enabled one is current, as in Unity.
@@ -104,7 +99,6 @@ namespace UnityEngine.EventSystems
 
         public InputButton button = InputButton.Left;
         public Vector2 position;
-        public int clickCount = 1;
     }
 
     public interface IEventSystemHandler

@@ -12,9 +12,6 @@ namespace UnityEngine.UI
         [SerializeField]
         protected Color m_Color = Color.white;
 
-        [SerializeField]
-        protected bool m_RaycastTarget = true;
-
         [NonSerialized]
         Coroutine m_Fade;
 
@@ -22,12 +19,6 @@ namespace UnityEngine.UI
         {
             get { return m_Color; }
             set { m_Color = value; }
-        }
-
-        public virtual bool raycastTarget
-        {
-            get { return m_RaycastTarget; }
-            set { m_RaycastTarget = value; }
         }
 
         public RectTransform rectTransform
@@ -83,14 +74,6 @@ namespace UnityEngine.UI
 
     public abstract class MaskableGraphic : Graphic
     {
-        [SerializeField]
-        protected bool m_Maskable = true;
-
-        public bool maskable
-        {
-            get { return m_Maskable; }
-            set { m_Maskable = value; }
-        }
     }
 
     public class Image : MaskableGraphic
@@ -103,15 +86,6 @@ namespace UnityEngine.UI
             Filled
         }
 
-        public enum FillMethod
-        {
-            Horizontal,
-            Vertical,
-            Radial90,
-            Radial180,
-            Radial360
-        }
-
         [SerializeField]
         protected Sprite m_Sprite;
 
@@ -121,11 +95,6 @@ namespace UnityEngine.UI
         [SerializeField]
         protected bool m_PreserveAspect;
 
-        [SerializeField]
-        protected FillMethod m_FillMethod = FillMethod.Radial360;
-
-        [SerializeField]
-        protected float m_FillAmount = 1f;
 
         public Sprite sprite
         {
@@ -143,18 +112,6 @@ namespace UnityEngine.UI
         {
             get { return m_PreserveAspect; }
             set { m_PreserveAspect = value; }
-        }
-
-        public FillMethod fillMethod
-        {
-            get { return m_FillMethod; }
-            set { m_FillMethod = value; }
-        }
-
-        public float fillAmount
-        {
-            get { return m_FillAmount; }
-            set { m_FillAmount = Math.Clamp(value, 0f, 1f); }
         }
     }
 

@@ -250,29 +250,6 @@ namespace UnityEngine.UI
             return Toggles.Any(t => t.isOn);
         }
 
-        public IEnumerable<Toggle> ActiveToggles()
-        {
-            return Toggles.Where(t => t.isOn).ToList();
-        }
-
-        public void SetAllTogglesOff(bool sendCallback = true)
-        {
-            bool oldAllowSwitchOff = m_AllowSwitchOff;
-            m_AllowSwitchOff = true;
-            foreach (Toggle toggle in Toggles.ToArray())
-            {
-                if (sendCallback)
-                {
-                    toggle.isOn = false;
-                }
-                else
-                {
-                    toggle.SetIsOnWithoutNotify(false);
-                }
-            }
-            m_AllowSwitchOff = oldAllowSwitchOff;
-        }
-
         // Keeps exactly one toggle on unless switching all off is allowed.
         public void EnsureValidState()
         {
@@ -351,17 +328,6 @@ namespace UnityEngine.UI
             set { Set(value, true); }
         }
 
-        public float normalizedValue
-        {
-            get { return m_MaxValue == m_MinValue ? 0f : (value - m_MinValue) / (m_MaxValue - m_MinValue); }
-            set { this.value = m_MinValue + (m_MaxValue - m_MinValue) * Math.Clamp(value, 0f, 1f); }
-        }
-
-        public void SetValueWithoutNotify(float input)
-        {
-            Set(input, false);
-        }
-
         float ClampValue(float input)
         {
             float low = Math.Min(m_MinValue, m_MaxValue);
@@ -392,30 +358,16 @@ namespace UnityEngine.UI
         {
         }
 
-        [Serializable]
-        public class SubmitEvent : UnityEvent<string>
-        {
-        }
-
         [SerializeField]
         protected string m_Text = string.Empty;
 
         [SerializeField]
         protected OnChangeEvent m_OnValueChanged = new OnChangeEvent();
 
-        [SerializeField]
-        protected SubmitEvent m_OnEndEdit = new SubmitEvent();
-
         public OnChangeEvent onValueChanged
         {
             get { return m_OnValueChanged; }
             set { m_OnValueChanged = value; }
-        }
-
-        public SubmitEvent onEndEdit
-        {
-            get { return m_OnEndEdit; }
-            set { m_OnEndEdit = value; }
         }
 
         // Setting text (null reads back as "") raises onValueChanged when it changes, as in Unity.
@@ -461,20 +413,6 @@ namespace UnityEngine.UI
         {
             get { return m_OnValueChanged; }
             set { m_OnValueChanged = value; }
-        }
-
-        public Vector2 normalizedPosition
-        {
-            get { return m_NormalizedPosition; }
-            set
-            {
-                if (m_NormalizedPosition.x == value.x && m_NormalizedPosition.y == value.y)
-                {
-                    return;
-                }
-                m_NormalizedPosition = value;
-                m_OnValueChanged.Invoke(value);
-            }
         }
     }
 }

@@ -218,21 +218,6 @@ namespace UnityEngine.Events
             Add(target, methodName, PersistentListenerMode.Bool).boolArgument = argument;
         }
 
-        public int GetPersistentEventCount()
-        {
-            return PersistentCalls.Count;
-        }
-
-        public Object GetPersistentTarget(int index)
-        {
-            return PersistentCalls[index].target;
-        }
-
-        public string GetPersistentMethodName(int index)
-        {
-            return PersistentCalls[index].methodName;
-        }
-
         // As in Unity, removes the runtime listeners only.
         public void RemoveAllListeners()
         {

@@ -19,28 +19,10 @@ namespace UnityEngine
             get { return current != null; }
         }
 
-        // Adds a state called newName that plays the clip.
-        public void AddClip(AnimationClip clip, string newName)
-        {
-            int index = m_StateNames.IndexOf(newName);
-            if (index >= 0)
-            {
-                m_Animations[index] = clip;
-                return;
-            }
-            m_StateNames.Add(newName);
-            m_Animations.Add(clip);
-        }
-
         public AnimationClip GetClip(string name)
         {
             int index = m_StateNames.IndexOf(name);
             return index >= 0 ? m_Animations[index] : null;
-        }
-
-        public bool IsPlaying(string name)
-        {
-            return current != null && currentName == name;
         }
 
         // False, with Unity's warning, when there is no clip of that name.

@@ -9,10 +9,8 @@ namespace UnityEngine
     {
         [SerializeField] AudioClip m_audioClip;
         [SerializeField] float m_Volume = 1f;
-        [SerializeField] bool m_Mute;
         [SerializeField] bool m_Loop;
         [SerializeField] bool m_PlayOnAwake = true;
-        [SerializeField] Audio.AudioMixerGroup m_OutputAudioMixerGroup;
 
         [NonSerialized] bool playing;
         [NonSerialized] float playTime;
@@ -29,12 +27,6 @@ namespace UnityEngine
             set { m_Volume = Mathf.Clamp01(value); }
         }
 
-        public bool mute
-        {
-            get { return m_Mute; }
-            set { m_Mute = value; }
-        }
-
         public bool loop
         {
             get { return m_Loop; }
@@ -45,12 +37,6 @@ namespace UnityEngine
         {
             get { return m_PlayOnAwake; }
             set { m_PlayOnAwake = value; }
-        }
-
-        public Audio.AudioMixerGroup outputAudioMixerGroup
-        {
-            get { return m_OutputAudioMixerGroup; }
-            set { m_OutputAudioMixerGroup = value; }
         }
 
         public bool isPlaying

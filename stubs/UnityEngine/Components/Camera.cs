@@ -12,7 +12,6 @@ namespace UnityEngine
         static readonly List<Camera> enabledCameras = new List<Camera>();
 
         [SerializeField] Color m_BackGroundColor = new Color(0.192156866f, 0.3019608f, 0.4745098f, 0f);
-        [SerializeField] bool m_Orthographic;
         [SerializeField] float m_OrthographicSize = 5f;
         [SerializeField] float m_NearClipPlane = 0.3f;
         [SerializeField] float m_FarClipPlane = 1000f;
@@ -38,12 +37,6 @@ namespace UnityEngine
             set { m_BackGroundColor = value; }
         }
 
-        public bool orthographic
-        {
-            get { return m_Orthographic; }
-            set { m_Orthographic = value; }
-        }
-
         public float orthographicSize
         {
             get { return m_OrthographicSize; }
@@ -54,12 +47,6 @@ namespace UnityEngine
         {
             get { return m_NearClipPlane; }
             set { m_NearClipPlane = value; }
-        }
-
-        public float farClipPlane
-        {
-            get { return m_FarClipPlane; }
-            set { m_FarClipPlane = value; }
         }
 
         // The viewport rectangle on the screen, normalized (0..1).
@@ -76,11 +63,6 @@ namespace UnityEngine
                 Rect r = m_NormalizedViewPortRect;
                 return new Rect(r.x * Screen.width, r.y * Screen.height, r.width * Screen.width, r.height * Screen.height);
             }
-        }
-
-        public int pixelWidth
-        {
-            get { return (int)pixelRect.width; }
         }
 
         public int pixelHeight

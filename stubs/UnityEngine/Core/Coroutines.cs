@@ -96,11 +96,5 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public bool allowSceneActivation = true;
-
-        public float progress
-        {
-            get { return isDone ? 1f : 0.9f; }
-        }
     }
 }

@@ -123,11 +123,6 @@ namespace UnityEngine
             get { return new Scene(ActiveSceneData); }
         }
 
-        internal static Scene SceneByName(string name)
-        {
-            return new Scene(loaded.FirstOrDefault(s => s.name == name));
-        }
-
         static void LoadNow(string name)
         {
             foreach (SceneData old in loaded.ToArray())

@@ -242,11 +242,6 @@ namespace UnityEngine
             return FindGameObjectsWithTag(tag).FirstOrDefault();
         }
 
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
-        }
-
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return Engine.LoadedRoots().SelectMany(r => r.SelfAndDescendants(false)).Where(go => go.tag == tag).ToArray();

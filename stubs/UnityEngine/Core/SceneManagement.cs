@@ -26,11 +26,6 @@ namespace UnityEngine.SceneManagement
             get { return data != null && data.isLoaded; }
         }
 
-        public bool IsValid()
-        {
-            return data != null;
-        }
-
         public GameObject[] GetRootGameObjects()
         {
             return data == null ? new GameObject[0] : data.roots.ToArray();
@@ -68,11 +63,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene()
         {
             return Engine.ActiveScene;
-        }
-
-        public static Scene GetSceneByName(string name)
-        {
-            return Engine.SceneByName(name);
         }
     }
 }

@@ -18,11 +18,6 @@ namespace UnityEngine
         public static int frameCount { get; private set; }
         public static float timeScale = 1f;
 
-        public static float realtimeSinceStartup
-        {
-            get { return unscaledTime; }
-        }
-
         internal static void Advance(float step)
         {
             frameCount++;
@@ -93,11 +88,6 @@ namespace UnityEngine
         public static void Log(object message, Object context)
         {
             Write("", message);
-        }
-
-        public static void LogFormat(string format, params object[] args)
-        {
-            Write("", string.Format(format, args));
         }
 
         public static void LogWarning(object message)
@@ -241,11 +231,6 @@ namespace UnityEngine
         public static T[] LoadAll<T>(string path) where T : Object
         {
             return assets.Where(a => a.Key.StartsWith(path)).Select(a => a.Value).OfType<T>().ToArray();
-        }
-
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            return new AsyncOperation { isDone = true };
         }
     }
 }

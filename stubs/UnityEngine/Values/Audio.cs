@@ -25,11 +25,6 @@ namespace UnityEngine
             return clip;
         }
 
-        public int samples
-        {
-            get { return clipSamples; }
-        }
-
         public int channels
         {
             get { return clipChannels; }
@@ -64,10 +59,5 @@ namespace UnityEngine.Audio
         {
             return parameters.TryGetValue(name, out value);
         }
-    }
-
-    public class AudioMixerGroup : Object
-    {
-        public AudioMixer audioMixer;
     }
 }

@@ -49,12 +49,6 @@ namespace UnityEngine
             set { m_FontSize = value; }
         }
 
-        public bool wordWrap
-        {
-            get { return m_WordWrap; }
-            set { m_WordWrap = value; }
-        }
-
         public float CalcHeight(GUIContent content, float width)
         {
             float size = m_FontSize > 0 ? m_FontSize : 13f;

@@ -99,10 +99,5 @@ namespace UnityEngine
             return (int)Math.Ceiling(f);
         }
 
-        public static int RoundToInt(float f)
-        {
-            return (int)Math.Round(f, MidpointRounding.ToEven);
-        }
-
     }
 }

@@ -151,12 +151,6 @@ namespace UnityEngine
             set { m_Extents = value * 0.5f; }
         }
 
-        public Vector3 extents
-        {
-            get { return m_Extents; }
-            set { m_Extents = value; }
-        }
-
         public override string ToString()
         {
             return "Center: " + m_Center + ", Extents: " + m_Extents;
