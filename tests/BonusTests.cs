@@ -4,20 +4,11 @@ using Ixlaria;
 using TMPro;
 using UnityEngine;
 using Xunit;
+using static Seen;
 
 // J12 hourly bonus, J13 daily bonus wheel, J14 XP and level up, J22 bonus game dialog, through the host's scene.
 public class BonusTests
 {
-    static PSInventory Currency()
-    {
-        return PSGlobals.GetManager<PSPlayer>().GetInventory("currency");
-    }
-
-    static string Text(string name)
-    {
-        return GameObject.Find(name).GetComponent<TMP_Text>().text;
-    }
-
     static bool Shown(string name)
     {
         return GameObject.Find(name) != null;

@@ -2,17 +2,13 @@ using Ixlaria;
 using TMPro;
 using UnityEngine;
 using Xunit;
+using static Seen;
 
 // J9 High or Low, J10 free-play deck, J11 double-up card dialog, played through the host's scene.
 public class DeckTests
 {
     static long closedWith;
     static int closes;
-
-    static string Text(string name)
-    {
-        return GameObject.Find(name).GetComponent<TMP_Text>().text;
-    }
 
     static bool AllFaceDown(Pile pile)
     {

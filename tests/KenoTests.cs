@@ -5,20 +5,11 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Seen;
 
 // J8: Keno, played through the host's scene from the lobby's Keno button.
 public class KenoTests
 {
-    static PSInventory Currency()
-    {
-        return PSGlobals.GetManager<PSPlayer>().GetInventory("currency");
-    }
-
-    static string Text(string name)
-    {
-        return GameObject.Find(name).GetComponent<TMP_Text>().text;
-    }
-
     static List<int> Balls()
     {
         return Object.FindObjectOfType<KenoScene>().kenoBalls.Select(b => int.Parse(b.GetComponentInChildren<TextMeshPro>().text)).ToList();

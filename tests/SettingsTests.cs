@@ -4,16 +4,12 @@ using Unity.Cloud.BugReporting.Plugin;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Seen;
 
 // J17 settings and customize, J18 rating prompt and support, J19 bug report, played through the host's scene.
 public class SettingsTests
 {
     const string RatePage = "https://play.google.com/store/apps/details?id=com.welsafen.keno4card";
-
-    static long Coins()
-    {
-        return PSGlobals.GetManager<PSPlayer>().GetInventory("currency").GetCount("coin");
-    }
 
     static float Volume(string name)
     {

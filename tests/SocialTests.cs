@@ -6,15 +6,11 @@ using Ixlaria;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using static Seen;
 
 // J20: Facebook login, friends and gifts; J21: local notifications. Played through the host's scene.
 public class SocialTests
 {
-    static long Coins()
-    {
-        return PSGlobals.GetManager<PSPlayer>().GetInventory("currency").GetCount("coin");
-    }
-
     static void GiveFriendsAndRequests()
     {
         FacebookTestUser.Friends.Add(new FacebookTestFriend { id = "f1", name = "Ann Lee" });

@@ -1,20 +1,11 @@
 using Ixlaria;
 using UnityEngine;
 using Xunit;
+using static Seen;
 
 // J1, J2: start and lobby, played through the host's scene.
 public class StartTests
 {
-    static long Coins()
-    {
-        return PSGlobals.GetManager<PSPlayer>().GetInventory("currency").GetCount("coin");
-    }
-
-    static PSGameState CurrentState()
-    {
-        return PSGlobals.GetManager<PSGameStateManager>().CurrentState();
-    }
-
     [Fact]
     public void FreshStartCreatesTheProfileOpensTheLobbyAndTheNewPlayerOffer()
     {

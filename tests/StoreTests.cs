@@ -4,15 +4,11 @@ using Ixlaria;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
+using static Seen;
 
 // J15, J16: the store, the offers and the ads, played through the host's scene.
 public class StoreTests
 {
-    static long Coins()
-    {
-        return PSGlobals.GetManager<PSPlayer>().GetInventory("currency").GetCount("coin");
-    }
-
     /// <summary>A returning player's saved prefs: this run is session `session`, `days` after install.</summary>
     static void Profile(string dir, int session, int days, bool payer)
     {

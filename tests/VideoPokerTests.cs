@@ -4,33 +4,14 @@ using Ixlaria;
 using TMPro;
 using UnityEngine;
 using Xunit;
+using static Seen;
 
 // J4, J5, J6, J7: a round of video poker, double-up, multi-hand and change bet, played through the host's scene.
 public class VideoPokerTests
 {
-    static PSInventory Currency()
-    {
-        return PSGlobals.GetManager<PSPlayer>().GetInventory("currency");
-    }
-
-    static long Coins()
-    {
-        return Currency().GetCount("coin");
-    }
-
-    static PSGameState CurrentState()
-    {
-        return PSGlobals.GetManager<PSGameStateManager>().CurrentState();
-    }
-
     static VideoPokerScene Table()
     {
         return Object.FindObjectOfType<VideoPokerScene>();
-    }
-
-    static string Text(string name)
-    {
-        return GameObject.Find(name).GetComponent<TMP_Text>().text;
     }
 
     static void Enter(string dir, string hands, string game)

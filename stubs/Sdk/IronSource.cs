@@ -15,16 +15,6 @@ public static class IronSourceAdUnits
     {
         get { return "interstitial"; }
     }
-
-    public static string OFFERWALL
-    {
-        get { return "offerwall"; }
-    }
-
-    public static string BANNER
-    {
-        get { return "banner"; }
-    }
 }
 
 public class IronSourceError

@@ -218,12 +218,6 @@ namespace UnityEngine.Events
             Add(target, methodName, PersistentListenerMode.Bool).boolArgument = argument;
         }
 
-        // As in Unity, removes the runtime listeners only.
-        public void RemoveAllListeners()
-        {
-            RuntimeCalls.Clear();
-        }
-
         protected void InvokeAll(Type[] argTypes, object[] args, Action<Delegate> callRuntime)
         {
             foreach (PersistentCall call in PersistentCalls.ToArray())

@@ -101,11 +101,6 @@ namespace UnityEngine
             LoadNow(sceneName);
         }
 
-        internal static bool HasScene(string name)
-        {
-            return sceneBuilders.ContainsKey(name);
-        }
-
         internal static AsyncOperation RequestLoad(string name)
         {
             if (!sceneBuilders.ContainsKey(name))
