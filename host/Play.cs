@@ -56,6 +56,34 @@ public static class Play
         return true;
     }
 
+    /// <summary>Types into the active input field of that name, as a player's keys do: its change event follows.</summary>
+    public static bool Type(string name, string text)
+    {
+        InputField field = Control<InputField>(name);
+        if (field == null)
+            return false;
+        field.text = text;
+        Engine.Frame();
+        return true;
+    }
+
+    /// <summary>Moves the active slider of that name, as a player's drag does: its change event follows.</summary>
+    public static bool Set(string name, float value)
+    {
+        Slider slider = Control<Slider>(name);
+        if (slider == null)
+            return false;
+        slider.value = value;
+        Engine.Frame();
+        return true;
+    }
+
+    static T Control<T>(string name) where T : Selectable
+    {
+        T control = GameObject.Find(name)?.GetComponent<T>();
+        return control != null && control.IsActive() && control.IsInteractable() ? control : null;
+    }
+
     /// <summary>The screen as text: every active text and each card's shown sprite, in hierarchy order.</summary>
     public static string Screen()
     {

@@ -1,5 +1,5 @@
 // Starts the game as the Unity player would and reads a player's commands, one a line:
-//   click <object name> | wait <seconds> | screen | quit
+//   click <object name> | type <object name> <text> | set <object name> <value> | wait <seconds> | screen | quit
 // After each command it runs frames and prints the screen as text.
 using System;
 using System.Globalization;
@@ -31,13 +31,22 @@ public static class Program
                 }
                 Play.Wait(0.5f);
             }
+            else if (command == "type" || command == "set")
+            {
+                string name = argument.Split(' ')[0];
+                string value = argument.Substring(name.Length).Trim();
+                bool done = command == "type" ? Play.Type(name, value) : Play.Set(name, float.Parse(value, CultureInfo.InvariantCulture));
+                if (!done)
+                    Console.WriteLine("(nothing to " + command + ": " + name + ")");
+                Play.Wait(0.5f);
+            }
             else if (command == "wait")
             {
                 Play.Wait(float.Parse(argument, CultureInfo.InvariantCulture));
             }
             else if (command != "screen")
             {
-                Console.WriteLine("commands: click <name>, wait <seconds>, screen, quit");
+                Console.WriteLine("commands: click <name>, type <name> <text>, set <name> <value>, wait <seconds>, screen, quit");
                 continue;
             }
             Console.WriteLine(Play.Screen());

@@ -86,8 +86,9 @@ public class SettingsTests
             PlayerPrefsX.SetColor("video_poker_background_color", new Color(0.6f, 0f, 0f));
             PlayerPrefs.SetInt("video_poker_deal_speed", 0);
             PlayerPrefsX.SetBool("video_poker_double_up_game_on", false);
-            CustomizeDialog dialog = PSUIManager.Instance.OpenCustomDialog<CustomizeDialog>();
-            Play.Wait(0.1f);
+            Assert.True(Play.Click("SettingsButton"));
+            Assert.True(Play.Click("CustomizeButton"));
+            CustomizeDialog dialog = Object.FindObjectOfType<CustomizeDialog>();
             Assert.True(IsOn("Back_2"));
             Assert.False(IsOn("Back_5"));
             Assert.True(IsOn("Color3"));
@@ -103,7 +104,7 @@ public class SettingsTests
             Color blue = new Color(0f, 0.3f, 0.7f);
             Assert.True(PlayerPrefsX.GetColor("video_poker_background_color") == blue);
             Assert.True(Camera.main.backgroundColor == blue);
-            dialog.dealSpeedSetting.value = 4;
+            Assert.True(Play.Set("DealSpeedSlider", 4));
             Assert.Equal(4, PlayerPrefs.GetInt("video_poker_deal_speed"));
             Play.Wait(0.1f);
             Assert.Contains("DealSpeedLabel: Instant", Play.Screen());
@@ -220,12 +221,13 @@ public class SettingsTests
         World.Run(dir =>
         {
             Play.Start(dir);
-            BugReportDialog dialog = PSUIManager.Instance.OpenCustomDialog<BugReportDialog>();
-            Play.Wait(0.2f);
+            Assert.True(Play.Click("SettingsButton"));
+            Assert.True(Play.Click("BugReportButton"));
+            BugReportDialog dialog = Object.FindObjectOfType<BugReportDialog>();
             Assert.Equal(BugReportingState.ShowingForm, dialog.State);
             Assert.Contains(dialog.CurrentBugReport.Dimensions, v => v.Name == "Platform.Version" && v.Value == "Android.1.0");
-            dialog.SummaryInput.text = "Cards stuck";
-            dialog.DescriptionInput.text = "After the deal";
+            Assert.True(Play.Type("SummaryInput", "Cards stuck"));
+            Assert.True(Play.Type("DescriptionInput", "After the deal"));
             Assert.True(Play.Click("SubmitBugReport"));
             Play.Wait(1.5f);
             Assert.Null(Object.FindObjectOfType<BugReportDialog>());
@@ -248,9 +250,10 @@ public class SettingsTests
         {
             Play.Start(dir);
             UnityBugReporting.FailSendsForTests = true;
-            BugReportDialog dialog = PSUIManager.Instance.OpenCustomDialog<BugReportDialog>();
-            Play.Wait(0.2f);
-            dialog.SummaryInput.text = "Cards stuck";
+            Assert.True(Play.Click("SettingsButton"));
+            Assert.True(Play.Click("BugReportButton"));
+            BugReportDialog dialog = Object.FindObjectOfType<BugReportDialog>();
+            Assert.True(Play.Type("SummaryInput", "Cards stuck"));
             Assert.True(Play.Click("SubmitBugReport"));
             Play.Wait(1.5f);
             Assert.Contains("TitleLabel: Send Failure", Play.Screen());

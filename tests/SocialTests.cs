@@ -19,10 +19,12 @@ public class SocialTests
             FacebookTestUser.AppRequests.Add(new FacebookTestAppRequest { id = id, fromId = "f1", fromName = "Ann Lee", message = "Gift" });
     }
 
+    // logged out, the gifts button offers the login
     static void LogIn()
     {
-        PSFacebookManager.Instance.LogIn(() => Debug.Log("login complete"));
-        Engine.Frame();
+        Assert.True(Play.Click("GiftsButton"));
+        Assert.True(Play.Click("FacebookLoginButton"));
+        Play.Wait(1f);
     }
 
     [Fact]
@@ -40,6 +42,7 @@ public class SocialTests
             Assert.True(PlayerPrefs.HasKey("default_gift"));
             Assert.Contains("BadgeLabel: 2", Play.Screen());
             Assert.NotNull(Object.FindObjectOfType<FacebookLoginCompleteDialog>());
+            Assert.Null(Object.FindObjectOfType<FacebookLoginDialog>());
             Assert.True(Play.Click("FacebookLoginCompleteClose"));
             Play.Wait(1f);
             Assert.Null(Object.FindObjectOfType<FacebookLoginCompleteDialog>());
@@ -89,6 +92,33 @@ public class SocialTests
     }
 
     [Fact]
+    public void CollectingAGiftAddsItsCoinsAndConsumesIt()
+    {
+        World.Run(dir =>
+        {
+            GiveFriendsAndRequests();
+            Play.Start(dir);
+            LogIn();
+            PlayerPrefsX.SetStringArray("requests_to_delete", new[] { "r2", "r3" });
+            Assert.True(Play.Click("GiftsButton"));
+            Assert.Contains("FriendName: Blue Guy / AmountText: 1,000 / FriendName: Ann Lee / AmountText: 1,000 / ", Play.Screen().Replace(Environment.NewLine, " / "));
+            Assert.DoesNotContain("Log in", Play.Screen());
+
+            long coins = Coins();
+            Assert.True(Play.Click("CollectGiftButton"));
+            Assert.Equal(coins + 1000, Coins());
+            Assert.False(PlayerPrefs.HasKey("default_gift"));
+            Assert.Contains("BadgeLabel: 1", Play.Screen());
+            Assert.True(Play.Click("CollectGiftButton"));
+            Assert.Equal(coins + 2000, Coins());
+            Assert.DoesNotContain(FacebookTestUser.AppRequests, r => r.id == "r1");
+            Assert.DoesNotContain("BadgeLabel", Play.Screen());
+            Assert.DoesNotContain("FriendName", Play.Screen());
+            Assert.Equal(0, Engine.ExceptionCount);
+        });
+    }
+
+    [Fact]
     public void SendingAGiftRecordsTheFriendForADay()
     {
         World.Run(dir =>
@@ -96,9 +126,9 @@ public class SocialTests
             GiveFriendsAndRequests();
             Play.Start(dir);
             LogIn();
-            PSUIManager.Instance.OpenCustomDialog<SendGiftsDialog>();
-            Engine.Frame();
-            Assert.Contains("FriendName: Ann", Play.Screen());
+            Assert.True(Play.Click("GiftsButton"));
+            Assert.True(Play.Click("SendGiftsButton"));
+            Assert.Contains("FriendName: Ann" + Environment.NewLine, Play.Screen());
             Assert.DoesNotContain("NoFriendsLabel", Play.Screen());
 
             Assert.True(Play.Click("SendGiftButton"));
@@ -109,7 +139,7 @@ public class SocialTests
             Assert.InRange(wait, TimeSpan.FromHours(23.99).Ticks, TimeSpan.FromHours(24).Ticks);
             Assert.False(PSFacebookManager.Instance.EligibleToSendGift("f1"));
             Assert.True(PSFacebookManager.Instance.EligibleToSendGift("f2"));
-            Assert.DoesNotContain("FriendName: Ann", Play.Screen());
+            Assert.DoesNotContain("FriendName: Ann" + Environment.NewLine, Play.Screen());
 
             Assert.True(Play.Click("SendGiftButton"));
             Assert.Contains("NoFriendsLabel", Play.Screen());
