@@ -84,16 +84,18 @@ public static class Play
         return control != null && control.IsActive() && control.IsInteractable() ? control : null;
     }
 
-    /// <summary>The screen as text: every active text and each card's shown sprite, in hierarchy order.</summary>
+    /// <summary>The screen as text: every active text and each card's shown sprite, in hierarchy order,
+    /// then one line naming what can be tapped (the active, interactable buttons and toggles).</summary>
     public static string Screen()
     {
         StringBuilder screen = new StringBuilder();
+        List<string> taps = new List<string>();
         foreach (GameObject root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects())
-            Print(root.transform, screen);
-        return screen.ToString();
+            Print(root.transform, screen, taps);
+        return screen.Append("Tap: ").AppendLine(string.Join(", ", taps)).ToString();
     }
 
-    static void Print(Transform transform, StringBuilder screen)
+    static void Print(Transform transform, StringBuilder screen, List<string> taps)
     {
         GameObject go = transform.gameObject;
         if (!go.activeInHierarchy)
@@ -113,8 +115,10 @@ public static class Play
             text = "[" + (go.GetComponent<SpriteRenderer>()?.sprite?.name ?? "no sprite") + "]";
         if (!string.IsNullOrWhiteSpace(text))
             screen.Append(go.name).Append(": ").AppendLine(text.Replace("\n", " / "));
+        if (Array.Exists(go.GetComponents<Selectable>(), c => (c is Button || c is Toggle) && c.IsActive() && c.IsInteractable()))
+            taps.Add(go.name);
         for (int i = 0; i < transform.childCount; i++)
-            Print(transform.GetChild(i), screen);
+            Print(transform.GetChild(i), screen, taps);
     }
 
     public static void Quit()

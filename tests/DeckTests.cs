@@ -51,16 +51,23 @@ public class DeckTests
     }
 
     [Fact]
-    public void HighOrLowGuessesWinLoseOrTieThroughTheWholeDeck()
+    public void HighOrLowGuessesWinLoseOrTieThroughTheWholeDeckAndKeepsTheTopStreak()
     {
-        World.Run(dir =>
+        string dir = World.NewPrefsFolder();
+        World.Run(d =>
         {
-            Play.Start(dir);
-            Random.InitState(3);
+            Play.Start(d);
             Play.Click("HighOrLowButton");
             Play.Wait(1f);
             HighOrLowScene game = Object.FindObjectOfType<HighOrLowScene>();
-            int streak = 0;
+            // the next draws, guessed lower, higher, lower, ...: any, LOSEH, TIE, WINH, WINL, WINH, LOSEL
+            foreach (Card.Rank rank in new[] { Card.Rank.King, Card.Rank.Four, Card.Rank.Three, Card.Rank.Five, Card.Rank.Two, Card.Rank.Two, Card.Rank.Ace })
+            {
+                Card card = game.drawPile.cards.Find(c => c.rank == rank);
+                game.drawPile.cards.Remove(card);
+                game.drawPile.cards.Add(card);
+            }
+            int streak = 0, top = 0;
             string seen = "";
             for (int left = 51; left > 0; left--)
             {
@@ -70,20 +77,34 @@ public class DeckTests
                 int sign = higher ? next - last : last - next;
                 string expected = sign > 0 ? "WIN" : sign < 0 ? "LOSE" : "TIE";
                 streak = sign > 0 ? streak + 1 : sign < 0 ? 0 : streak;
+                top = System.Math.Max(top, streak);
                 Assert.True(Play.Click(higher ? "HigherButton" : "LowerButton"));
                 Assert.Equal(expected, Text("GameOverMessage"));
                 Assert.Equal("Streak " + streak, Text("StreakText"));
+                Assert.Equal(top == 0 ? "" : top.ToString(), Text("TopStreakText"));
                 Assert.Equal((left - 1).ToString(), Text("CardCountText"));
                 Assert.True(game.wastePile.lastCard().isVisible());
                 seen += expected + (higher ? "H " : "L ");
             }
             foreach (string outcome in new[] { "WINH", "WINL", "LOSEH", "LOSEL", "TIE" })
                 Assert.Contains(outcome, seen);
+            Assert.InRange(top, 3, 51);
+            Assert.Equal(top, PlayerPrefs.GetInt("top_high_low_streak"));
             Play.Click("LowerButton");
             Assert.Equal("0", Text("CardCountText"));
             Assert.Equal(52, game.wastePile.count());
             Assert.Equal(0, Engine.ExceptionCount);
-        });
+            Play.Quit();
+        }, dir);
+        World.Run(d =>
+        {
+            Play.Start(d);
+            Play.Click("HighOrLowButton");
+            Play.Wait(1f);
+            Assert.InRange(int.Parse(Text("TopStreakText")), 3, 51);
+            Assert.Equal(PlayerPrefs.GetInt("top_high_low_streak").ToString(), Text("TopStreakText"));
+            Assert.Equal("Streak 0", Text("StreakText"));
+        }, dir);
     }
 
     [Fact]

@@ -174,7 +174,7 @@ public static Dictionary<string, ProtoSound> GetSounds(){
 		
 		Dictionary<string, ProtoSound> sounds = new Dictionary<string, ProtoSound>();
 		sounds.Add("sndForest", new ProtoSound{soundFile="amb_loops_forest.wav", loop=true, type=(int)ProtoSound.types.music, volume=1.0f});
-		sounds.Add("sndTap", new ProtoSound{soundFile="menu_tap_generic.wav", loop=true, type=(int)ProtoSound.types.fx, volume=1.0f});
+		sounds.Add("sndTap", new ProtoSound{soundFile="menu_tap_generic.wav", loop=false, type=(int)ProtoSound.types.fx, volume=1.0f});
 		return sounds;
 	}
 

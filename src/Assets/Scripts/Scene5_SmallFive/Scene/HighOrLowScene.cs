@@ -114,9 +114,10 @@ namespace Ixlaria
                     {
                         streak += 1;
                         StreakText.text = "Streak " + streak.ToString();
-                        if (PlayerPrefs.HasKey("top_high_low_streak"))
+                        if (streak > PlayerPrefs.GetInt("top_high_low_streak"))
                         {
-                            TopStreakText.text = PlayerPrefs.GetInt("top_high_low_streak").ToString();
+                            PlayerPrefs.SetInt("top_high_low_streak", streak);
+                            TopStreakText.text = streak.ToString();
                         }
                         GameOverMessage.text = "WIN";
                     }
@@ -154,6 +155,11 @@ namespace Ixlaria
                     {
                         streak += 1;
                         StreakText.text = "Streak " + streak.ToString();
+                        if (streak > PlayerPrefs.GetInt("top_high_low_streak"))
+                        {
+                            PlayerPrefs.SetInt("top_high_low_streak", streak);
+                            TopStreakText.text = streak.ToString();
+                        }
                         GameOverMessage.text = "WIN";
                     }
                     else if (wastePile.lastCard().rank < card.rank)

@@ -10,6 +10,8 @@ public class DoubleDoubleBonusPokerPlus : VideoPokerGame
 	{
 		base.Awake();
 
+		gameName = "Double Double Bonus Poker Plus";
+
 		paytable.Add(PokerHandType.ONE_PAIR, new PaytableItem("JACKS OR BETTER", 1, redPink));
 		paytable.Add(PokerHandType.TWO_PAIR, new PaytableItem("TWO PAIR", 1, magenta));
 		paytable.Add(PokerHandType.TRIPS, new PaytableItem("3 OF A KIND", 3, purpleRed));
