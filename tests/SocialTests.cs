@@ -114,6 +114,7 @@ public class SocialTests
             Assert.DoesNotContain(FacebookTestUser.AppRequests, r => r.id == "r1");
             Assert.DoesNotContain("BadgeLabel", Play.Screen());
             Assert.DoesNotContain("FriendName", Play.Screen());
+            Assert.Equal(coins + 2000, PlayerPrefsX.GetLong("currency"));
             Assert.Equal(0, Engine.ExceptionCount);
         });
     }

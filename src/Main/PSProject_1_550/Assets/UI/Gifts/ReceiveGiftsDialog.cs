@@ -47,6 +47,7 @@ namespace Ixlaria
         {
             Debug.Log("collect gift " + cell.GetGiftId());
             PSGlobals.GetManager<PSPlayer>().GetInventory("currency").Add(PSConstants.GameCurrencyName, cell.amount);
+            PSApplication.SaveProfileToPrefs();
             PSGiftManager.Instance.ConsumeGift(cell.GetGiftId());
             FindObjectOfType<GiftsButton>().InitBadge();
             Destroy(cell.gameObject);
