@@ -236,8 +236,8 @@ public class SettingsTests
             foreach (string part in new[] { "Cards stuck", "After the deal", PlayerPrefs.GetString("user_id"), "com.welsafen.keno4card", "purchase_total_count" })
                 Assert.Contains(part, report);
             string url = Application.lastOpenedURL;
-            Assert.StartsWith("mailto:support@game.example?subject=Help%20Request%3a%20", url);
-            foreach (string part in new[] { "Cards%20stuck", "Version%3a%201.0.1", "User%20ID%3a%20" + PlayerPrefs.GetString("user_id"), "Session%3a%201" })
+            Assert.StartsWith("mailto:support@game.example?subject=Help%20Request%3a%20Cards%20stuck&body=", url);
+            foreach (string part in new[] { "After%20the%20deal", "Version%3a%201.0.1", "User%20ID%3a%20" + PlayerPrefs.GetString("user_id"), "Session%3a%201" })
                 Assert.Contains(part, url);
             Assert.Equal(0, Engine.ExceptionCount);
         });

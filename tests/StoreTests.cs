@@ -244,4 +244,41 @@ public class StoreTests
             Assert.Equal(0, Engine.ExceptionCount);
         }, ready);
     }
+
+    [Fact]
+    public void CrossPromoOpensTheSiblingAppsStorePageAndTakesTheTableColour()
+    {
+        World.Run(dir =>
+        {
+            Play.Start(dir);
+            Assert.True(Play.Click("CrossPromoButton"));
+            Assert.Equal("https://play.google.com/store/apps/details?id=com.welsafen.videopokercasino", Application.lastOpenedURL);
+            Assert.Contains(UnityEngine.Analytics.Analytics.RecordedEvents, e => e.name == "post_ad_action" && (string)e.parameters["placement_id"] == "Lobby_Native");
+
+            Color blue = new Color(0f, 0.3f, 0.7f);
+            PlayerPrefsX.SetColor("video_poker_background_color", blue);
+            Assert.True(Play.Click("FreePlayButton"));
+            Play.Wait(2f);
+            PSGlobals.GetManager<PSGameStateManager>().PopGameState();
+            Play.Wait(2f);
+            Assert.True(UnityEngine.Object.FindObjectOfType<CrossPromoView>().background.color == blue);
+            Assert.Equal(0, Engine.ExceptionCount);
+        });
+    }
+
+    [Fact]
+    public void MoreGamesWithNoVideoReadySaysNoGamesAvailable()
+    {
+        World.Run(dir =>
+        {
+            Play.Start(dir);
+            Assert.True(Play.Click("MoreGamesButton"));
+            Play.Wait(1f);
+            Assert.Contains("TitleLabel: No Games Available", Play.Screen());
+            Assert.True(Play.Click("TapjoyAwardClose"));
+            Play.Wait(1f);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<TapjoyAwardDialog>());
+            Assert.Equal(0, Engine.ExceptionCount);
+        });
+    }
 }

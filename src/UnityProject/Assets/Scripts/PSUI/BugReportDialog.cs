@@ -179,7 +179,7 @@ namespace Ixlaria
                 if (success)
                 {
                     PSUIManager.Instance.CloseDialog(this.gameObject);
-                    SupportManager.Instance.SendSupportEmail(SummaryInput.text, DescriptionInput.text);
+                    SupportManager.Instance.SendSupportEmail(DescriptionInput.text, SummaryInput.text);
                 }
                 else
                 {
