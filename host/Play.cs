@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Text;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Play
@@ -38,10 +39,12 @@ public static class Play
             Selectable control = (Selectable)button ?? toggle;
             if (!control.IsActive() || !control.IsInteractable())
                 return false;
+            // a left-button tap, as the event system hands it on
+            PointerEventData tap = new PointerEventData(EventSystem.current);
             if (button != null)
-                button.OnPointerClick(null);
+                button.OnPointerClick(tap);
             else
-                toggle.OnPointerClick(null);
+                toggle.OnPointerClick(tap);
         }
         else if (target.GetComponent<Collider>() != null)
         {

@@ -35,14 +35,19 @@ public static class Program
             {
                 string name = argument.Split(' ')[0];
                 string value = argument.Substring(name.Length).Trim();
-                bool done = command == "type" ? Play.Type(name, value) : Play.Set(name, float.Parse(value, CultureInfo.InvariantCulture));
-                if (!done)
+                float number = 0f;
+                if (command == "set" && !float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+                    Console.WriteLine("(not a number: " + value + ")");
+                else if (!(command == "type" ? Play.Type(name, value) : Play.Set(name, number)))
                     Console.WriteLine("(nothing to " + command + ": " + name + ")");
                 Play.Wait(0.5f);
             }
             else if (command == "wait")
             {
-                Play.Wait(float.Parse(argument, CultureInfo.InvariantCulture));
+                if (float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+                    Play.Wait(seconds);
+                else
+                    Console.WriteLine("(not a number: " + argument + ")");
             }
             else if (command != "screen")
             {

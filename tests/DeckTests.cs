@@ -21,9 +21,10 @@ public class DeckTests
         World.Run(dir =>
         {
             Play.Start(dir);
+            HighOrLowScene game = (HighOrLowScene)PSSceneManager.Instance._sceneList["HighOrLowScene"];
+            Assert.Equal(0, game.drawPile.count() + game.wastePile.count()); // it waits until it is shown
             Assert.True(Play.Click("HighOrLowButton"));
             Play.Wait(1f);
-            HighOrLowScene game = Object.FindObjectOfType<HighOrLowScene>();
             Card shown = game.wastePile.lastCard();
             Assert.True(shown.isVisible());
             Assert.Contains(shown.name + ": [" + shown.name + "]", Play.Screen());
@@ -113,9 +114,10 @@ public class DeckTests
         World.Run(dir =>
         {
             Play.Start(dir);
+            FreePlayScene game = (FreePlayScene)PSSceneManager.Instance._sceneList["FreePlayScene"];
+            Assert.Equal(0, game.drawPile.count()); // it waits until it is shown
             Assert.True(Play.Click("FreePlayButton"));
             Play.Wait(1f);
-            FreePlayScene game = Object.FindObjectOfType<FreePlayScene>();
             Assert.Equal(52, game.drawPile.count());
             Assert.True(AllFaceDown(game.drawPile));
             Assert.DoesNotMatch(@"\[\w+ of \w+\]", Play.Screen());

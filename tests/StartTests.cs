@@ -28,6 +28,32 @@ public class StartTests
     }
 
     [Fact]
+    public void TheHostTellsACommandWithoutANumberAndGoesOn()
+    {
+        World.Run(dir =>
+        {
+            Application.persistentDataPath = dir;
+            System.IO.TextReader input = System.Console.In;
+            System.IO.TextWriter output = System.Console.Out;
+            System.IO.StringWriter screen = new System.IO.StringWriter();
+            System.Console.SetIn(new System.IO.StringReader("wait a while\nset DealSpeedSlider loud\nclick KenoButton\nquit\n"));
+            System.Console.SetOut(screen);
+            try
+            {
+                Assert.Equal(0, Program.Main(new string[0]));
+            }
+            finally
+            {
+                System.Console.SetIn(input);
+                System.Console.SetOut(output);
+            }
+            Assert.Contains("(not a number: a while)", screen.ToString());
+            Assert.Contains("(not a number: loud)", screen.ToString());
+            Assert.IsType<KenoState>(CurrentState());
+        });
+    }
+
+    [Fact]
     public void SecondRunRestoresTheProfile()
     {
         string dir = World.NewPrefsFolder();

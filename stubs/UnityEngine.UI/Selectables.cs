@@ -64,7 +64,7 @@ namespace UnityEngine.UI
         // A click: invokes onClick only when the button is active and interactable.
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData != null && eventData.button != PointerEventData.InputButton.Left)
+            if (eventData.button != PointerEventData.InputButton.Left)
             {
                 return;
             }
@@ -171,7 +171,7 @@ namespace UnityEngine.UI
         // A click: flips isOn only when the toggle is active and interactable.
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData != null && eventData.button != PointerEventData.InputButton.Left)
+            if (eventData.button != PointerEventData.InputButton.Left)
             {
                 return;
             }
