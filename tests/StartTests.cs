@@ -79,6 +79,52 @@ public class StartTests
     }
 
     [Fact]
+    public void ReloadingTheMainSceneFindsItsNewManagers()
+    {
+        World.Run(dir =>
+        {
+            Play.Start(dir);
+            Currency().Remove("coin", 1234);
+            PSApplication.SaveProfileToPrefs();
+            UnityEngine.SceneManagement.SceneManager.LoadScene("Main");
+            Play.Wait(1f);
+            Assert.Equal(10000 - 1234, Coins());
+            Assert.IsType<VideoPokerMenuState>(CurrentState());
+            Assert.True(Play.Click("KenoButton"));
+            Play.Wait(1f);
+            Assert.IsType<KenoState>(CurrentState());
+            Assert.Equal(0, Engine.ExceptionCount);
+        });
+    }
+
+    [Fact]
+    public void CloseAllDialogsClosesEachOpenDialogOnce()
+    {
+        World.Run(dir =>
+        {
+            Play.Start(dir);
+            Play.Wait(1f);
+            PSUIManager ui = PSUIManager.Instance;
+            GameObject offer = Object.FindObjectOfType<NewPlayerOfferDialog>().gameObject;
+            PSDialog paytable = System.Array.Find(ui.CustomDialogs, d => d.GetComponent<PaytableDialog>() != null);
+            Assert.Null(ui.OpenDialog(paytable, true));
+            ui.CloseAllDialogs();
+            Play.Wait(1.1f);
+            Assert.True(offer == null);
+            GameObject table = Object.FindObjectOfType<PaytableDialog>().gameObject;
+
+            ui.CloseDialog(table);
+            ui.CloseAllDialogs();
+            Play.Wait(1.1f);
+            Assert.Null(Object.FindObjectOfType<PaytableDialog>());
+            Assert.NotNull(ui.OpenDialog(paytable));
+            Assert.Null(ui.OpenDialog(paytable, true));
+            Assert.Single(Object.FindObjectsOfType<PaytableDialog>());
+            Assert.Equal(0, Engine.ExceptionCount);
+        });
+    }
+
+    [Fact]
     public void KenoIsReachedFromTheLobbyAndItsMenuReturns()
     {
         World.Run(dir =>
@@ -92,6 +138,22 @@ public class StartTests
             Play.Wait(1f);
             Assert.IsType<VideoPokerMenuState>(CurrentState());
             Assert.Null(GameObject.Find("CanvasKeno"));
+            Assert.Equal(0, Engine.ExceptionCount);
+        });
+    }
+
+    [Fact]
+    public void AGameSceneLeftOutOfTheSceneListStillOpens()
+    {
+        World.Run(dir =>
+        {
+            Play.Start(dir);
+            PSSceneManager.Instance._sceneList.Remove("KenoScene");
+            Assert.True(Play.Click("KenoButton"));
+            Play.Wait(1f);
+            Assert.IsType<KenoState>(CurrentState());
+            Assert.NotNull(GameObject.Find("CanvasKeno"));
+            Assert.Null(GameObject.Find("VideoPokerMenuScene"));
             Assert.Equal(0, Engine.ExceptionCount);
         });
     }

@@ -231,7 +231,7 @@ public class PSApplication : MonoBehaviour {
 			}
 			if(PlayerPrefs.HasKey("level")){
 				Debug.Log("level " + PlayerPrefs.GetInt("level"));
-				gameItems.SetValueSilently("level", PlayerPrefsX.GetLong("level"));
+				gameItems.SetValueSilently("level", PlayerPrefsX.GetLong("level", PlayerPrefs.GetInt("level")));
 			}
 			if(PlayerPrefs.HasKey("coin")){
 				Debug.Log("migrating coin " + PlayerPrefs.GetInt("coin"));

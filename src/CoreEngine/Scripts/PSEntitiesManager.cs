@@ -16,9 +16,11 @@ public class PSEntitiesManager : MonoBehaviour {
 		}
 		_zoneDictionary = new Dictionary<string, Ixlaria.PSEntityZone>();
 
-        Ixlaria.PSEngineNotifications.GameDidLoad += delegate() {
-			AddObstructionForAllEntities();
-		};
+        Ixlaria.PSEngineNotifications.GameDidLoad += AddObstructionForAllEntities;
+	}
+	void OnDestroy ( )
+	{
+		Ixlaria.PSEngineNotifications.GameDidLoad -= AddObstructionForAllEntities;
 	}
 	public void AddZone(Ixlaria.PSEntityZone newZone) {
 

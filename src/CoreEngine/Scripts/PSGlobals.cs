@@ -44,7 +44,7 @@ namespace Ixlaria
         private static GameObject GetGameObjectByName(string name)
         {
             GameObject gameObject = null;
-            if (gameObjects.ContainsKey(name))
+            if (gameObjects.ContainsKey(name) && (GameObject)gameObjects[name] != null)
             {
                 gameObject = (GameObject)gameObjects[name];
             }

@@ -88,7 +88,7 @@ namespace Ixlaria {
             }
             else
             {
-                PSEngineNotifications.RaiseResourceChanged(_name, itemName, 0, 0);
+                PSEngineNotifications.RaiseResourceChanged(_name, itemName, 0, -amount);
             }
              
 

@@ -53,7 +53,7 @@ public class PSParticleEffectManager : MonoBehaviour {
 
         Camera cam = GameObject.Find("Main Camera").GetComponent<Camera>();
         Vector3 worldPosition = effectObj.transform.position;
-        Vector3 pos = cam.WorldToViewportPoint(worldPosition);
+        Vector3 pos = cam.WorldToScreenPoint(worldPosition);
         Ray ray = cam.ScreenPointToRay(pos);
 
         effectObj.transform.position = worldPosition + ray.direction * DepthOffset;
@@ -105,7 +105,7 @@ public class PSParticleEffectManager : MonoBehaviour {
             {
                 if (go == null)
                 {
-                    effectsToSave.Remove(go);
+                    _effects.Remove(go);
                 }
                 else
                 {
@@ -129,6 +129,7 @@ public class PSParticleEffectManager : MonoBehaviour {
             foreach (GameObject go in effectsToRemove)
             {
                 Destroy(go);
+                _effects.Remove(go);
 
                 yield return null;
             }

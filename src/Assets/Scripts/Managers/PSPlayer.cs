@@ -67,6 +67,11 @@ namespace Ixlaria
             return _playerGameObject;
         }
 
+        void Awake()
+        {
+            _instance = this;
+        }
+
         // Use this for initialization
         void Start()
         {
@@ -113,7 +118,7 @@ namespace Ixlaria
         public void Create()
         {
             Debug.Log("Create PSPlayer");
-            _instance.userId = "8";
+            _instance.userId = System.Guid.NewGuid().ToString();
             PlayerPrefs.SetString("ixlaria_user_id", _instance.userId);
             PlayerPrefs.SetInt("ixlaria_level", 1);
             PlayerPrefs.SetInt("ixlaria_xp", 0);

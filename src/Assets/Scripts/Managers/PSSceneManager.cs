@@ -94,8 +94,8 @@ public class PSSceneManager : MonoBehaviour
     {
         fadeLayer.transform.localScale = PSUIManager.Instance.FullScreenDimensions;
         Sequence seq = DOTween.Sequence();
-        fadeLayer.CrossFadeAlpha(1f, 1f, true);
-        seq.AppendInterval(1f);
+        fadeLayer.CrossFadeAlpha(1f, duration, true);
+        seq.AppendInterval(duration);
         seq.AppendCallback(fadeInComplete);
         seq.Play();
     }
@@ -105,8 +105,8 @@ public class PSSceneManager : MonoBehaviour
         fadeLayer.transform.localScale = PSUIManager.Instance.FullScreenDimensions;
         fadeLayer.gameObject.SetActive(true);
         Sequence seq = DOTween.Sequence();
-        fadeLayer.CrossFadeAlpha(0f, 1f, true);
-        seq.AppendInterval(1f);
+        fadeLayer.CrossFadeAlpha(0f, duration, true);
+        seq.AppendInterval(duration);
         seq.AppendCallback(fadeOutComplete);
         seq.Play();
     }
@@ -143,7 +143,7 @@ public class PSSceneManager : MonoBehaviour
         if (!_sceneList.ContainsKey(nextScene.name))
         {
             print("nextScene " + nextScene.name);
-            scene = GameObject.Find(nextScene.name).GetComponent<PSScene>();
+            scene = nextScene.GetComponent<PSScene>();
 
             _sceneList[nextScene.name] = scene;
         }

@@ -686,9 +686,9 @@ namespace Ixlaria {
 		
 		private void SetDialogDepth (GameObject dialog, float depth) {
 			
-			// If dialog already has a Transform, don't move it.
+			// Set the dialog's depth
 			Transform parentTransform = dialog.GetComponent<Transform>(); //Gets the Main Transform Component
-			if (parentTransform == null) {
+			if (parentTransform != null) {
 				Vector3 position = dialog.gameObject.transform.position;
 				position.z = depth;
 				dialog.gameObject.transform.position = position;
@@ -697,7 +697,7 @@ namespace Ixlaria {
 			// Set Container's depth 0.01f behind
 			GameObject Container = dialog.GetComponent<PSDialog>().dialogContainer;
 			Transform CtTransform = Container.GetComponent<Transform>(); //Gets the Main Transform Component
-			if (CtTransform == null) {
+			if (CtTransform != null) {
 				Vector3 containerPosition = Container.gameObject.transform.position;
 				containerPosition.z = depth + 0.01f;
 				Container.gameObject.transform.position = containerPosition;
@@ -735,8 +735,9 @@ namespace Ixlaria {
 		
 		public void CloseAllDialogs () {
 			
-			foreach (GameObject dialog in _openDialogs) {
-				CloseDialog(dialog);
+			foreach (GameObject dialog in _openDialogs.ToArray()) {
+				if (dialog.GetComponent<Collider>().enabled)
+					CloseDialog(dialog);
 			}
 		}
 		
