@@ -3,6 +3,7 @@ using System.Linq;
 using Ixlaria;
 using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static Seen;
 
@@ -101,7 +102,33 @@ public class BonusTests
         });
     }
 
+    [Fact]
+    public void DoobersSprayedForAResourceCreditAndSaveItWhenCollected()
+    {
+        World.Run(dir =>
+        {
+            Play.Start(dir);
+            PSUIManager.Instance.SprayDoobersForResource("coin", 250, 100, new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f));
+            Play.Wait(0.1f);
+            Assert.Equal(3, GameObject.Find("CanvasDoober").GetComponentsInChildren<PSDoober>().Length);
+            Assert.Equal(10000, Coins());
+            Play.Wait(8f);
+            Assert.Empty(GameObject.Find("CanvasDoober").GetComponentsInChildren<PSDoober>());
+            Assert.Equal(10250, Coins());
+            Assert.Equal(10250, PlayerPrefsX.GetLong("currency"));
+            Assert.Equal(0, Engine.ExceptionCount);
+        });
+    }
+
     static readonly long[] WheelValues = { 10000, 2000, 5000, 1000, 7500, 3000, 9000, 5000, 8000, 1500 };
+
+    /// <summary>The value on the wedge the wheel's pointer (its default angle) shows.</summary>
+    static string WedgeAtPointer(WheelBonusCore wheel)
+    {
+        GameObject wedge = wheel.WheelPiecesReference
+            .OrderBy(w => Math.Abs(((w.transform.eulerAngles.z - wheel.DefaultAngle) % 360f + 540f) % 360f - 180f)).First();
+        return wedge.GetComponentInChildren<TMP_Text>().text;
+    }
 
     /// <summary>Opens the daily bonus, spins and waits for the result window's count-up; answers the spin value.</summary>
     static long SpinDailyBonus()
@@ -118,6 +145,7 @@ public class BonusTests
         Assert.False(wheel.IsSpinning());
         long spin = long.Parse(Text("SpinValue"));
         Assert.Contains(spin, WheelValues);
+        Assert.Equal(spin.ToString(), WedgeAtPointer(wheel));
         Assert.Equal("0", Text("FriendValue"));
         return spin;
     }
@@ -215,6 +243,24 @@ public class BonusTests
         });
     }
 
+    [Fact]
+    public void XpDoobersShowTheXpIconAndCreditTheXp()
+    {
+        World.Run(dir =>
+        {
+            Play.Start(dir);
+            PSUIManager.Instance.AnimateXpDrop("xp", 2, 1, new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f));
+            Play.Wait(0.1f);
+            PSBonusResource[] doobers = GameObject.Find("CanvasDoober").GetComponentsInChildren<PSBonusResource>();
+            Assert.Equal(2, doobers.Length);
+            Assert.All(doobers, d => Assert.Equal("diamond", d.GetComponentInChildren<Image>().sprite.name));
+            Play.Wait(3f);
+            Assert.Equal(2, Currency().GetCount("xp"));
+            Assert.Equal(2, PlayerPrefsX.GetLong("xp"));
+            Assert.Equal(0, Engine.ExceptionCount);
+        });
+    }
+
     [Theory]
     [InlineData(50, 1, 50, 3)]   // more xp than its level: the level rises
     [InlineData(10, 5, 160, 5)]  // a level above its xp: the xp rises to the level's requirement
@@ -275,6 +321,7 @@ public class BonusTests
             Assert.False(wheel.IsSpinning());
             long won = UnityEngine.Object.FindObjectOfType<PrizeFlipper>().ptsVal;
             Assert.Contains(won, WheelValues);
+            Assert.Equal(won.ToString(), WedgeAtPointer(wheel));
             Assert.Equal("$" + won, Text("WinTotal"));
             Assert.Equal("You won \n" + won, Text("BonusCompleteSummaryLabel"));
             Assert.Equal(-1, closedWith);

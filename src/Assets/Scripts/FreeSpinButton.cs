@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 namespace Ixlaria
 {
-    public class FreeCreditsButton : MonoBehaviour
+    public class FreeSpinButton : MonoBehaviour
     {
 
         // Use this for initialization

@@ -80,7 +80,7 @@ public abstract class WheelBonusCore : MonoBehaviour {
 
 	    wedgeIndexColors[lastLargestSlice] = color;
 
-	    wedgeIndexColors[largestIndex] = new Color(255,255,255);
+	    wedgeIndexColors[largestIndex] = new Color(1f,1f,1f);
 
 	    lastLargestSlice = largestIndex;
 
@@ -287,7 +287,7 @@ public abstract class WheelBonusCore : MonoBehaviour {
             var backAngle = requestRotateBackValue();
             
             targetAngle = targetAngle + backAngle;
-            rampDownTime = (backAngle / 9f) * 1.6f;
+            rampDownTime = (Mathf.Abs(backAngle) / 9f) * 1.6f;
         }
         else
         {

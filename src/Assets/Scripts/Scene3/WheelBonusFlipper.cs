@@ -55,8 +55,14 @@ public class WheelBonusFlipper : MonoBehaviour
 
     float RotateBackValue()
     {
-        Debug.Log("rotate back " + (transform.localEulerAngles.z / flippeMaxAngle * -degreesBetweenNotches - 0.01f));
-        return transform.localEulerAngles.z / flippeMaxAngle * -degreesBetweenNotches - 0.01f;
+        // the engine reports the tilt as 0..360; the flipper tilts either side of 0
+        float angle = transform.localEulerAngles.z;
+        if (angle > 180f)
+        {
+            angle -= 360f;
+        }
+        Debug.Log("rotate back " + (angle / flippeMaxAngle * -degreesBetweenNotches - 0.01f));
+        return angle / flippeMaxAngle * -degreesBetweenNotches - 0.01f;
     }
 
 	protected virtual void UpdateFlipper()

@@ -47,7 +47,7 @@ namespace Ixlaria
 
             GameObject obj= new GameObject();
             _sprite = obj.AddComponent<Image>();
-            _sprite.sprite = Resources.Load<Sprite>("Images/Lobby/coin-icon");
+            _sprite.sprite = Resources.Load<Sprite>(icon);
 
             if (!_sprite.sprite)
             {
@@ -100,7 +100,7 @@ namespace Ixlaria
             float dist = Random.value * (maxDist - minDist) + minDist;
             float theta = Random.value * angleSpread - angleSpread * 0.7f;
             float xDist = Mathf.Sin(theta) * dispersalAmount.x * dist;
-            float yDist = -Mathf.Cos(theta) * dispersalAmount.y - dist;
+            float yDist = -Mathf.Cos(theta) * dispersalAmount.y * dist;
 
             Vector3 originalPosition = _sprite.gameObject.transform.localPosition;
             Vector3 targetPosition = new Vector3(xDist, yDist, originalPosition.z);

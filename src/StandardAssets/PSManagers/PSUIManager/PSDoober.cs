@@ -51,6 +51,10 @@ namespace Ixlaria
                 return;
             }
 
+            GameObject obj = new GameObject();
+            _sprite = obj.AddComponent<Image>();
+            _sprite.sprite = Resources.Load<Sprite>(icon);
+            _sprite.transform.SetParent(transform);
 
             if (PSUIManager.Instance.EnableDooberSize)
             {
@@ -145,13 +149,16 @@ namespace Ixlaria
             path[0] = Vector3.Lerp(firstBounceXPosition, firstBounceYPosition, middleLerpSpeed);
             endPosition.z = originalPosition.z;
             path[1] = endPosition;
+            flyOffSequence.Append(_sprite.gameObject.transform.DOPath(path, CollectionTime, PathType.Linear, PathMode.Full3D, 10, null)
+                                .SetEase(Ease.Linear).OnComplete(()=> { OnReachHudReadout(); }));
+            flyOffSequence.Play();
 
             PSFlyOffTextManager textManager = PSGlobals.GetManager<PSFlyOffTextManager>();
 
             ProtoInventoryItem itemDetails = PSConfig.GetDataByTypeAndId<ProtoInventoryItem>(ResourceType);
             if (itemDetails != null)
             {
-                string amount = (Amount < 0 ? "-" : "+") + Amount + " " + PSLocalization.Localize("Item", ResourceType + "_name");
+                string amount = (Amount < 0 ? "-" : "+") + Mathf.Abs(Amount) + " " + PSLocalization.Localize("Item", ResourceType + "_name");
 
                 textManager.SpawnText(amount, originalPosition, 1.5f, TextColor);
             }

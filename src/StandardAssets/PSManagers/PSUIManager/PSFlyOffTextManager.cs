@@ -90,9 +90,9 @@ namespace Ixlaria
 
                 var seq = DOTween.Sequence();
 
-                seq.Append(label.gameObject.transform.DOScale(_localScale, time * _fadeInPoint)).SetEase(Ease.OutBack);
+                seq.Append(label.gameObject.transform.DOScale(_localScale, time * _fadeInPoint).SetEase(Ease.OutBack));
 
-                seq.Insert(0, label.DOFade(1, time * _fadeInPoint)).SetEase(Ease.InQuad);
+                seq.Insert(0, label.DOFade(1, time * _fadeInPoint).SetEase(Ease.InQuad));
 
                 seq.Append(label.gameObject.transform.DOLocalMove(new Vector3(0, _height, 0), time * (1 - _fadeInPoint)).SetEase(Ease.Linear));
 

@@ -6,13 +6,13 @@ public class RisingText : MonoBehaviour {
 	// color of text
 	public Color color = Color.white;
 	
-	Vector3 crds_delta;
+	Vector3 crds_delta = new Vector3(0,1,0);
 	
 	// transparent
 	float alpha;
 	
 	// parameter of rate of transparent
-	float life_loss;
+	float life_loss = 0.5f;
 	
 	// main camera
 	private Camera cam;
@@ -26,9 +26,6 @@ public class RisingText : MonoBehaviour {
 	void Start () {
 		alpha = 1f;
 		cam = Camera.main;
-		
-		crds_delta = new Vector3(0,1,0);
-		life_loss = 0.5f;
 	}
 	
 	void Update () {
