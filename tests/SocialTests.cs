@@ -92,6 +92,48 @@ public class SocialTests
     }
 
     [Fact]
+    public void LoggingInAgainListsEachFriendOnce()
+    {
+        World.Run(dir =>
+        {
+            GiveFriendsAndRequests();
+            Play.Start(dir);
+            LogIn();
+            PSFacebookManager.Instance.Logout();
+            LogIn();
+            Play.Click("FacebookLoginCompleteClose");
+            Play.Wait(1f);
+            Assert.True(Play.Click("GiftsButton"));
+            Assert.True(Play.Click("SendGiftsButton"));
+            string[] lines = Play.Screen().Split(Environment.NewLine);
+            Assert.Single(lines, "FriendName: Ann");
+            Assert.Single(lines, "FriendName: Bob");
+            Assert.Equal(0, Engine.ExceptionCount);
+        });
+    }
+
+    // the login dialog left open in the lobby is used at a game table, where there is no gifts button
+    [Fact]
+    public void FirstLoginAtAGameTableCompletesAndFetchesTheFriends()
+    {
+        World.Run(dir =>
+        {
+            GiveFriendsAndRequests();
+            Play.Start(dir);
+            Assert.True(Play.Click("GiftsButton"));
+            Assert.True(Play.Click("JacksOrBetter"));
+            Play.Wait(2f);
+            Assert.True(Play.Click("FacebookLoginButton"));
+            Play.Wait(1f);
+            Assert.Equal(20000, Coins());
+            Assert.Null(Object.FindObjectOfType<FacebookLoginDialog>());
+            Assert.NotNull(Object.FindObjectOfType<FacebookLoginCompleteDialog>());
+            Assert.Equal(2, PSFacebookManager.Instance.GetFriendCount());
+            Assert.Equal(0, Engine.ExceptionCount);
+        });
+    }
+
+    [Fact]
     public void CollectingAGiftAddsItsCoinsAndConsumesIt()
     {
         World.Run(dir =>

@@ -194,10 +194,10 @@ public class StoreTests
         });
     }
 
-    // Closing the store shows the special offer to a non-payer in sessions 8..19, at most 4 times a session
-    // (AdManager checks special_offer_seen <= SPECIAL_OFFER_TIMES_SHOWN_PER_SESSION (3) before counting).
+    // Closing the store shows the special offer to a non-payer in sessions 8..19, at most
+    // SPECIAL_OFFER_TIMES_SHOWN_PER_SESSION (3) times a session.
     [Theory]
-    [InlineData("8,N,4")]
+    [InlineData("8,N,3")]
     [InlineData("7,N,0")]
     [InlineData("20,N,0")]
     [InlineData("10,Y,0")]
@@ -226,7 +226,8 @@ public class StoreTests
         }, row);
     }
 
-    // A rewarded video runs its callback when one is ready, else "No Videos Available" shows.
+    // A rewarded video runs its callback when one is ready, else "No Videos Available" shows and a later
+    // More Games video does not run it.
     [Theory]
     [InlineData(true)]
     [InlineData(false)]
@@ -241,6 +242,12 @@ public class StoreTests
             Play.Wait(1f);
             Assert.Equal(available, rewarded);
             Assert.Equal(!available, Play.Screen().Contains("TitleLabel: No Videos Available"));
+            Play.Click("TapjoyAwardClose");
+            Play.Wait(1f);
+            IronSource.RewardedVideoAvailableForTests = true;
+            Assert.True(Play.Click("MoreGamesButton"));
+            Play.Wait(1f);
+            Assert.Equal(available, rewarded);
             Assert.Equal(0, Engine.ExceptionCount);
         }, ready);
     }

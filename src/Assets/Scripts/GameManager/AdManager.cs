@@ -24,6 +24,9 @@ namespace Ixlaria
 		/// </summary>
 		public Callback rewardCallback;
 
+		// the placement of the rewarded video being shown
+		string rewardedPlacement;
+
 		/// <summary>
 		/// Return the ad manager.
 		/// </summary>
@@ -107,7 +110,7 @@ namespace Ixlaria
 		//   Invoked when the video ad starts playing.
 		private void RewardedVideoAdStartedEvent()
 		{
-			AnalyticsEvent.AdStart(false, "ironsrc", this.tag);
+			AnalyticsEvent.AdStart(true, "ironsrc", rewardedPlacement);
 			Debug.Log("RewardedVideoAdStartedEvent");
 		}
 
@@ -140,6 +143,7 @@ namespace Ixlaria
 		private void RewardedVideoAdShowFailedEvent(IronSourceError error)
 		{
 			Debug.Log("RewardedVideoAdShowFailedEvent " + error.ToString());
+			rewardCallback = null;
 			TapjoyAwardDialog awarDialog = PSUIManager.Instance.OpenCustomDialog<TapjoyAwardDialog>();
 			awarDialog.titleLabel.text = "No Videos Available";
 			awarDialog.summaryLabel.text = "Please try again later";
@@ -211,7 +215,7 @@ namespace Ixlaria
 		void InitIronsrc()
 		{
 			string userId = PlayerPrefs.GetString("user_id");
-			if (userId != null)
+			if (!string.IsNullOrEmpty(userId))
 			{
 				IronSource.Agent.setUserId(userId);
 			}
@@ -223,7 +227,7 @@ namespace Ixlaria
 		void InitAppsFlyer()
 		{
 			string userId = PlayerPrefs.GetString("user_id");
-			if (userId != null)
+			if (!string.IsNullOrEmpty(userId))
 			{
 				AppsFlyer.setCustomerUserID(userId);
 			}
@@ -272,10 +276,12 @@ namespace Ixlaria
 
             if (IronSource.Agent.isRewardedVideoAvailable())
             {
+                rewardedPlacement = name;
                 IronSource.Agent.showRewardedVideo(name);
             }
             else
             {
+                rewardCallback = null;
                 TapjoyAwardDialog awarDialog = PSUIManager.Instance.OpenCustomDialog<TapjoyAwardDialog>();
                 awarDialog.titleLabel.text = "No Videos Available";
                 awarDialog.summaryLabel.text = "Please try again later";
@@ -355,6 +361,8 @@ namespace Ixlaria
 					// show the lobby rewarded video
 					if (IronSource.Agent.isRewardedVideoAvailable())
 					{
+						rewardCallback = null;
+						rewardedPlacement = "Quit";
 						IronSource.Agent.showRewardedVideo("Quit");
 						PlayerPrefs.SetInt("lobby_video_seen", 1);
 					}
@@ -382,6 +390,8 @@ namespace Ixlaria
 		{
 			if (IronSource.Agent.isRewardedVideoAvailable())
 			{
+				rewardCallback = null;
+				rewardedPlacement = "More_Games";
 				IronSource.Agent.showRewardedVideo("More_Games");
 			}
 			else
@@ -409,7 +419,7 @@ namespace Ixlaria
 
 			if (PlayerPrefs.HasKey("special_offer_seen"))
 			{
-				if ((PlayerPrefs.GetInt("special_offer_seen") <= DefaultAppSpecificConstants.SPECIAL_OFFER_TIMES_SHOWN_PER_SESSION)
+				if ((PlayerPrefs.GetInt("special_offer_seen") < DefaultAppSpecificConstants.SPECIAL_OFFER_TIMES_SHOWN_PER_SESSION)
 				  && !PSApplication.IsPayer())
 				{
 

@@ -213,7 +213,9 @@ namespace Ixlaria
 					mainInventory.Add(PSConstants.GameCurrencyName,10000);
 					PSGiftManager.Instance.AddDefaultGift();
 					GiftsButton button = FindObjectOfType<GiftsButton>();
-					button.InitBadge();
+					if (button != null) {
+						button.InitBadge();
+					}
 				}
 
                 foreach (string perm in accessToken.Permissions)
@@ -409,7 +411,7 @@ namespace Ixlaria
 							if (pictureTexture != null)
 							{
 								
-                                FriendImages.Add(friendFBID, pictureTexture);
+                                FriendImages[friendFBID] = pictureTexture;
                                 FriendTexture = pictureTexture;
                             }
 						});
@@ -438,11 +440,17 @@ namespace Ixlaria
 		}
         private void CacheFriends(List<object> newFriends)
         {
-            // if we already have friends, just add to the existing list
+            // if we already have friends, just add the new ones to the existing list
             if (Friends != null && Friends.Count > 0)
             {
-               
-				Friends.AddRange(newFriends);
+                foreach (object friend in newFriends)
+                {
+                    string friendFBID = getDataValueForKey((Dictionary<string, object>)friend, "id");
+                    if (!Friends.Exists(f => getDataValueForKey((Dictionary<string, object>)f, "id") == friendFBID))
+                    {
+                        Friends.Add(friend);
+                    }
+                }
             }
             else
             {

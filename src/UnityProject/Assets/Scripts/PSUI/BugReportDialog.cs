@@ -140,6 +140,8 @@ namespace Ixlaria
             }
 
             isSubmitting = true;
+            // a report sent again after a failure gets its fields once
+            CurrentBugReport.Fields.Clear();
 
             if (SummaryInput != null)
             {

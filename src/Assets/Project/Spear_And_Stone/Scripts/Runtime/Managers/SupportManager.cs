@@ -185,6 +185,7 @@ namespace Ixlaria
 
                         PlayerPrefsX.SetStringArray("support_awards_completed", completedList.ToArray());
                     }
+                    awardsProcessed.Clear();
                 }
             }
         }
