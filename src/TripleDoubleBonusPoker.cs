@@ -18,7 +18,7 @@ public class TripleDoubleBonusPoker : VideoPokerGame
         paytable.Add (PokerHandType.FOUR_LOW_HIGH_CARD, new PaytableItem("4 2-4 + 5-K", 80, lime));
         paytable.Add (PokerHandType.FOUR_ACES_HIGH_CARD, new PaytableItem("4 ACES + 5-K", 160, yellow));
         paytable.Add (PokerHandType.FOUR_LOW_LOW_CARD, new PaytableItem("4 2-4 + A-4", 400, lightOrange));
-        paytable.Add (PokerHandType.FOUR_ACES_LOW_CARD, new PaytableItem("4 ACES + 2-4", 400, orange));
+        paytable.Add (PokerHandType.FOUR_ACES_LOW_CARD, new PaytableItem("4 ACES + 2-4", 800, orange));
         paytable.Add (PokerHandType.ROYAL_FLUSH, new PaytableItem("ROYAL FLUSH", 800, red));
     }
 

@@ -190,7 +190,7 @@ public class VideoPokerGame : MonoBehaviour
                 {
                     maxRank = (int)c.rank;
                 }
-                else if (minRank > (int)c.rank)
+                if (minRank > (int)c.rank)
                 {
                     minRank = (int)c.rank;
                 }
@@ -342,8 +342,8 @@ public class VideoPokerGame : MonoBehaviour
         if (numInRank[13] == 1)
         {
             minRank = 0;
-            ranks.RemoveAt(0);
-            maxRank = (int)ranks[ranks.Count];
+            ranks.RemoveAt(ranks.Count - 1);
+            maxRank = ranks.Count > 0 ? (int)ranks[ranks.Count - 1] : 0;
         }
 
         // if the top and bottom ranks are not within 5 of each other, we are lame

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Ixlaria;
 using TMPro;
 using UnityEngine;
@@ -137,6 +139,30 @@ public class DeckTests
             Play.Wait(1f);
             Assert.NotNull(GameObject.Find("VideoPokerMenuScene"));
             Assert.Null(GameObject.Find("FreePlayScene"));
+            Assert.Equal(0, Engine.ExceptionCount);
+        });
+    }
+
+    [Fact]
+    public void FreePlayShuffleCanLeaveACardWhereItWas()
+    {
+        World.Run(dir =>
+        {
+            Play.Start(dir);
+            Assert.True(Play.Click("FreePlayButton"));
+            Play.Wait(1f);
+            FreePlayScene game = Object.FindObjectOfType<FreePlayScene>();
+            Random.InitState(7);
+            int stayed = 0;
+            for (int shuffle = 0; shuffle < 20; shuffle++)
+            {
+                List<Card> before = new List<Card>(game.drawPile.cards);
+                Assert.True(Play.Click("ShuffleButton"));
+                Assert.Equal(52, game.drawPile.count());
+                stayed += before.Where((card, i) => ReferenceEquals(card, game.drawPile.cards[i])).Count();
+            }
+            // a fair shuffle leaves one card of the 52 where it was on average
+            Assert.InRange(stayed, 5, 40);
             Assert.Equal(0, Engine.ExceptionCount);
         });
     }

@@ -89,21 +89,24 @@ public class KenoTests
             Play.Start(dir);
             EnterKeno();
             long coins = Currency().GetCount("coin");
-            // erase leaves bet max on, and bet max plays at once
-            Assert.True(Play.Click("EraseButton"));
-            Assert.True(Play.Click("BetMaxButton"));
-            Assert.Equal("You must pick at least 1 number", Object.FindObjectOfType<TapjoyAwardDialog>().summaryLabel.text);
-            Assert.True(Play.Click("TapjoyAwardClose"));
-            Play.Wait(1f);
-            Assert.Null(Object.FindObjectOfType<TapjoyAwardDialog>());
-
             // bet one steps past the top to no bet
             Assert.True(Play.Click("Number7"));
+            for (int bet = 2; bet <= 10; bet++)
+                Assert.True(Play.Click("BetOneButton"));
             Assert.Equal("BET 10", Text("BetMultiplierLabel"));
             Assert.True(Play.Click("BetOneButton"));
             Assert.Equal("BET 0", Text("BetMultiplierLabel"));
             Assert.True(Play.Click("StartButton"));
             Assert.Equal("You must bet at least 1 credit", Object.FindObjectOfType<TapjoyAwardDialog>().summaryLabel.text);
+            Assert.True(Play.Click("TapjoyAwardClose"));
+            Play.Wait(1f);
+            Assert.Null(Object.FindObjectOfType<TapjoyAwardDialog>());
+
+            // erase leaves no pick and bet max off; auto spin with no pick says so
+            Assert.True(Play.Click("EraseButton"));
+            Assert.False(Play.Click("BetMaxButton"));
+            Assert.True(Play.Click("AutoSpinButton"));
+            Assert.Equal("You must pick at least 1 number", Object.FindObjectOfType<TapjoyAwardDialog>().summaryLabel.text);
             Assert.Equal(coins, Currency().GetCount("coin"));
             Assert.Equal(0, Engine.ExceptionCount);
         });

@@ -378,4 +378,25 @@ public class VideoPokerTests
             Assert.Equal(0, Engine.ExceptionCount);
         }, hands.ToString());
     }
+
+    [Fact]
+    public void MultiHandPaytableRowsFollowTheBetRaisedBeforeTheGameWasPicked()
+    {
+        World.Run(dir =>
+        {
+            Enter(dir, "3", "JacksOrBetter");
+            Assert.True(Play.Click("BetOneButton"));
+            Assert.True(Play.Click("MenuButton"));
+            Play.Wait(1f);
+            Assert.True(Play.Click("DeucesWild"));
+            Play.Wait(1f);
+            Assert.Equal("BET 2", Text("BetMultiplierLabel"));
+            VideoPokerGame game = Table().videoPokerGame;
+            MultihandPaytableItem[] rows = Object.FindObjectsOfType<MultihandPaytableItem>();
+            Assert.Equal(game.paytable.Count, rows.Length);
+            Assert.All(rows, row => Assert.Equal((game.paytable[row.winResult].payout * 2).ToString(), row.valueLabel.text));
+            Assert.Contains(rows, row => row.nameLabel.text == "ROYAL FLUSH" && row.valueLabel.text == "1600");
+            Assert.Equal(0, Engine.ExceptionCount);
+        });
+    }
 }

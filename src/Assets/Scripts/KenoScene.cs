@@ -886,7 +886,7 @@ namespace Ixlaria
 
             if (controlCard == null)
             {
-                betMaxButton.interactable = (kenoCards[selectedCard].getPickCount() < KENO_MAX_BET_MULTIPLE);
+                betMaxButton.interactable = (kenoCards[selectedCard].getPickCount() > 0 && kenoCards[selectedCard].getBetMultiple() < KENO_MAX_BET_MULTIPLE);
             } else {
                 betMaxButton.interactable = false;
             }

@@ -52,6 +52,7 @@ namespace Ixlaria
                 payline = Instantiate(paytableItem);
                 payline.nameLabel.text = pair.Value.name;
                 payline.setValue(pair.Value.payout);
+                payline.setMultiple(currentPayboxIndex + 1);
                 payline.setCount(0);
                 payline.winResult = pair.Key;
                 payline.GetComponent<UnityEngine.UI.Image>().color = pair.Value.color;

@@ -133,7 +133,7 @@ public class Pile : MonoBehaviour {
 
 	public void shuffle() {
 		for(int i=cards.Count-1;i>=0;i--) {
-			int r = Random.Range(0,i);
+			int r = Random.Range(0,i+1);
 			Card tmp = cards[i];
 			cards[i] = cards[r];
 			cards[r] = tmp;

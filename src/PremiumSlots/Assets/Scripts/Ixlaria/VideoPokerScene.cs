@@ -951,8 +951,9 @@ namespace Ixlaria
 						winTitleLabel.text = videoPokerGame.winString;
 
 						//anicpate
-						cardDeal.AppendInterval(0.1f);
-						cardDeal.AppendCallback(delegate ()
+						Sequence anticipate = DOTween.Sequence();
+						anticipate.AppendInterval(0.1f);
+						anticipate.AppendCallback(delegate ()
 						{
 							this.winAnticipateSound.Play();
 						}
