@@ -176,6 +176,7 @@ public class KenoTests
             Play.Start(dir);
             EnterKeno();
             Assert.True(Play.Click("Number20"));
+            Random.InitState(1);
             Assert.True(Play.Click("AutoSpinButton"));
             Assert.Equal("STOP", GameObject.Find("StartButton").GetComponent<SpinButton>().buttonLabel.text);
             Play.Wait(15f);
