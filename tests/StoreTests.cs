@@ -104,13 +104,13 @@ public class StoreTests
         {
             string[] f = arg.Split(',');
             Profile(dir, int.Parse(f[2]), int.Parse(f[3]), false);
-            PlayerPrefs.SetString(f[1], DateTime.UtcNow.AddSeconds(3).Ticks.ToString());
+            PlayerPrefs.SetString(f[1], DateTime.UtcNow.AddSeconds(6).Ticks.ToString());
             int deals = 0;
             PSGameNotifications.NewPlayerDealEventHandler += () => deals++;
             Play.Start(dir);
             Play.Wait(1f);
-            Assert.Matches(new Regex("CountdownLabel: 00:00:0[0-3]"), Play.Screen());
-            System.Threading.Thread.Sleep(3100);
+            Assert.Matches(new Regex("CountdownLabel: 00:00:0[0-6]"), Play.Screen());
+            System.Threading.Thread.Sleep(6100);
             Play.Wait(0.1f);
             Assert.Contains("CountdownLabel: LAST CHANCE", Play.Screen());
             Assert.True(Play.Click(f[0].Replace("Dialog", "Close")));
