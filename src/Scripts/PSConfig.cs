@@ -132,10 +132,10 @@ public class PSConfig : MonoBehaviour
 			
 			ProtoLevel prevLevel = null;
 			
-			foreach(ProtoLevel level2 in levelValues){
+			foreach(ProtoLevel protoLevel in levelValues){
 				
-				if(level2.level <= level){
-					prevLevel = level2;
+				if(protoLevel.level <= level){
+					prevLevel = protoLevel;
 				}
 				else {
 					break;
@@ -150,10 +150,10 @@ public class PSConfig : MonoBehaviour
 			
 			ProtoLevel prevLevel = null;
 			
-			foreach(ProtoLevel level2 in levelValues){
+			foreach(ProtoLevel protoLevel in levelValues){
 				
-				if(level2.xpRequirement <= xp){
-					prevLevel = level2;
+				if(protoLevel.xpRequirement <= xp){
+					prevLevel = protoLevel;
 				}
 				else {
 					break;

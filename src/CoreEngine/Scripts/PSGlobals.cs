@@ -17,13 +17,13 @@ namespace Ixlaria
         }
         public static T GetManager<T>(string managerName) where T : Component
         {
-            Component test = (Component)GetGameObjectByName("GameManager").GetComponent(managerName);
-            if(test is T)
+            Component component = (Component)GetGameObjectByName("GameManager").GetComponent(managerName);
+            if(component is T)
             {
-                return (T)((Component)test as T);
+                return (T)((Component)component as T);
             }
 
-            Debug.Log("get the manager" + test);
+            Debug.Log("get the manager" + component);
             return null;
         }
 

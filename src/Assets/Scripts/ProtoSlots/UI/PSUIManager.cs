@@ -130,9 +130,9 @@ namespace Ixlaria {
 			get {
 				if (m_instance == null)
 				{
-					PSUIManager prefab = (PSUIManager)FindObjectOfType(typeof(PSUIManager));
-					if (prefab != null){
-						m_instance = prefab;
+					PSUIManager manager = (PSUIManager)FindObjectOfType(typeof(PSUIManager));
+					if (manager != null){
+						m_instance = manager;
 					}else {
 						Debug.LogWarning("PSUIManager needs to be attached to a GameObject in editor mode so a Main Panel can be specified!");
 					}
