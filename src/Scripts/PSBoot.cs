@@ -46,7 +46,7 @@ public class PSBoot : MonoBehaviour
 	void OnGUI()
 	{
 		
-		GUI.DrawTexture(new Rect(0,0,Screen.width,Screen.height),(Texture2D)LoadingScreen, ScaleMode.ScaleToFit);
+		GUI.DrawTexture(new Rect(0,0,Screen.width,Screen.height),LoadingScreen, ScaleMode.ScaleToFit);
 		if (Debug.isDebugBuild && messageQueue.Count > 0)
 		{
 			GUI.Label(

@@ -36,7 +36,7 @@ public class PSEntitiesManager : MonoBehaviour {
     }
     private GameObject _CreateEntity(GameObject prefab, Vector3 position, float scale = 1f)
     {
-        GameObject go = Instantiate(prefab) as GameObject;
+        GameObject go = Instantiate(prefab);
         go.transform.parent = transform;
         go.transform.localScale *= scale;
         go.transform.position = position;

@@ -17,10 +17,10 @@ namespace Ixlaria
         }
         public static T GetManager<T>(string managerName) where T : Component
         {
-            Component component = (Component)GetGameObjectByName("GameManager").GetComponent(managerName);
+            Component component = GetGameObjectByName("GameManager").GetComponent(managerName);
             if(component is T)
             {
-                return (T)((Component)component as T);
+                return component as T;
             }
 
             Debug.Log("get the manager" + component);

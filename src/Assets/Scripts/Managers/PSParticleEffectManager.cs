@@ -44,7 +44,7 @@ public class PSParticleEffectManager : MonoBehaviour {
             _pools[prefab].RemoveAt(_pools[prefab].Count - 1);
         }
         if (effectObj == null) {
-            effectObj = (GameObject)Instantiate(prefab);
+            effectObj = Instantiate(prefab);
         }
 
         effectObj.transform.parent = t;
@@ -83,7 +83,7 @@ public class PSParticleEffectManager : MonoBehaviour {
         foreach (GameObject go in ParticlePrefabs)
         {
             
-            _particlesDictionary.Add(go.name, (GameObject)go);
+            _particlesDictionary.Add(go.name, go);
             
         }
         

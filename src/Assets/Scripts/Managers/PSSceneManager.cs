@@ -38,7 +38,7 @@ public class PSSceneManager : MonoBehaviour
 
     public GameObject CreateUIElement(GameObject prefab)
     {
-        var go = (GameObject)Instantiate(prefab);
+        var go = Instantiate(prefab);
         go.transform.parent = MainCanvas.transform;
 
         return go;
@@ -151,13 +151,13 @@ public class PSSceneManager : MonoBehaviour
         {
             scene = _sceneList[nextScene.name];
         }
-        if (_currentScene != scene && (bool)_currentScene)
+        if (_currentScene != scene && _currentScene)
         {
             Debug.Log("Set the current scene to inactive");
             _currentScene.gameObject.SetActive(false);
         }
 
-        if ((bool)scene)
+        if (scene)
         {
             Debug.Log("Set the next scene to active " + scene.name);
                     
@@ -183,7 +183,7 @@ public class PSSceneManager : MonoBehaviour
 
     void Update()
     {
-        if( (bool)loading){
+        if( loading){
             sceneChangeTimer -= Time.deltaTime;
             if( sceneChangeTimer <= 0f){
                 DestroyImmediate(loading);

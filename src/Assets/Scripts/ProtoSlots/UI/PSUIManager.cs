@@ -229,7 +229,7 @@ namespace Ixlaria {
 		/// <returns>GameObject.</returns>
 		/// <param name="prefab">GameObject that is the prefab of a UI Element.</param>
 		public GameObject CreateUIElement (GameObject prefab) {
-			GameObject newOverlayElement = (GameObject)Instantiate (prefab);						//Create a copy of the Prefab
+			GameObject newOverlayElement = Instantiate (prefab);						//Create a copy of the Prefab
 			newOverlayElement.transform.parent = HudPanel.transform;							//Set its Parent to be HudPanel
 			
 			return newOverlayElement;
@@ -618,7 +618,7 @@ namespace Ixlaria {
 
 				containerInstance.transform.SetParent(DialogCanvas.transform,false);
 
-				dialogInstance = ((PSDialog)Instantiate (prefab)).gameObject;
+				dialogInstance = Instantiate (prefab).gameObject;
 				dialogInstance.transform.SetParent(containerInstance.transform, false);
 				PSDialog dial = dialogInstance.GetComponent<PSDialog>();
 				dial.dialogContainer = containerInstance;

@@ -40,7 +40,7 @@ public class PSSoundManager : MonoBehaviour
         //	create audio bank
         for (int i = 0; i < numberOfAudioSources; i++)
         {
-            audioSources[i] = soundManagerGameObject.AddComponent<AudioSource>() as AudioSource;
+            audioSources[i] = soundManagerGameObject.AddComponent<AudioSource>();
         }
 
         eventSoundMap = PSConfig.GetSounds();
