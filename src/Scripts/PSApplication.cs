@@ -38,10 +38,7 @@ public class PSApplication : MonoBehaviour {
 	IEnumerator InitializeGame(){
 		
 		foreach(string scene in scenesToLoad){
-			AsyncOperation async = null;
-		
-			async = SceneManager.LoadSceneAsync(scene);
-			yield return async;
+			yield return SceneManager.LoadSceneAsync(scene);
 		}
 		
 		PSNotificationManager.InitNotifications();
@@ -343,8 +340,7 @@ public class PSApplication : MonoBehaviour {
 			}
 			*/
 		#endregion
-		string jsonString = "{ \"user_support_awards\" : {\"a9915e9a-cc15-4e9d-8fc9-732679b78bd2\" : { \"72\" : { \"message\" : \"i win!\", \"amount\" : 1000 }, \"42\" : { \"message\" : \"i lose!\", \"amount\" : 2000 } }, \"fb55b844-58ba-40cb-bedc-09afa9d599b6\" : { \"91\" : { \"message\" : \"i win!\", \"amount\" : 1000 }, \"19\" : { \"message\" : \"i lose!\", \"amount\" : 2000 } } } }";
-		return jsonString;
+		return "{ \"user_support_awards\" : {\"a9915e9a-cc15-4e9d-8fc9-732679b78bd2\" : { \"72\" : { \"message\" : \"i win!\", \"amount\" : 1000 }, \"42\" : { \"message\" : \"i lose!\", \"amount\" : 2000 } }, \"fb55b844-58ba-40cb-bedc-09afa9d599b6\" : { \"91\" : { \"message\" : \"i win!\", \"amount\" : 1000 }, \"19\" : { \"message\" : \"i lose!\", \"amount\" : 2000 } } } }";
 	}
 
 	void HandleRemoteUpdate()
