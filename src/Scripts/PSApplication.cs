@@ -236,7 +236,7 @@ public class PSApplication : MonoBehaviour {
 				PlayerPrefsX.SetLong("currency", coins);
 				PlayerPrefs.DeleteKey("coin");
 				
-				PlayerPrefsX.SetLong("video_poker_bet", 5);
+				PlayerPrefsX.SetLong("video_poker_bet", DefaultAppSpecificConstants.VideoPokerDefaultBet);
 			}
 			
 			
@@ -249,7 +249,7 @@ public class PSApplication : MonoBehaviour {
 		}
 		
 		if(!PlayerPrefs.HasKey("video_poker_bet_lowBits")){
-			PlayerPrefsX.SetLong("video_poker_bet", 5);
+			PlayerPrefsX.SetLong("video_poker_bet", DefaultAppSpecificConstants.VideoPokerDefaultBet);
 		}
 		if(!PlayerPrefs.HasKey("player_creation_time")){
 			PlayerPrefs.SetString("player_creation_time", DateTime.UtcNow.Ticks.ToString());

@@ -74,8 +74,8 @@ public class PSSoundManager : MonoBehaviour
          
     public void PlaySoundFile(string soundfile, bool loop, float volume, int type)
     {
-        if (muteMusic && type == 0) return;
-        if (muteFx && type == 1) return;
+        if (muteMusic && type == (int)ProtoSound.types.music) return;
+        if (muteFx && type == (int)ProtoSound.types.fx) return;
 
         var clip = PSAssetManager.Load<AudioClip>("Sounds/" + soundfile);
 
