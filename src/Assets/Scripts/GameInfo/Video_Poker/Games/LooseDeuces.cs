@@ -72,12 +72,12 @@ public class LooseDeuces : VideoPokerGame
         }
         if (two == 1)
         {
-            bool temp = false;
+            bool pairJacksOrBetter = false;
             for (int i = (int)Card.CardValue.JACK; i <= (int)Card.CardValue.ACE; i++)
             {
-                if (numInRank[i] > 1) temp = true;
+                if (numInRank[i] > 1) pairJacksOrBetter = true;
             }
-            if (temp) return PokerHandType.ONE_PAIR;
+            if (pairJacksOrBetter) return PokerHandType.ONE_PAIR;
         }
         if (wilds == 1)
         {

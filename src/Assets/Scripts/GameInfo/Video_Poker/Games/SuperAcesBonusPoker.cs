@@ -73,12 +73,12 @@ public class SuperAcesBonusPoker : VideoPokerGame
         }
         if (two == 1)
         {
-            bool temp = false;
+            bool pairJacksOrBetter = false;
             for (int i = (int)Card.CardValue.JACK; i <= (int)Card.CardValue.ACE; i++)
             {
-                if (numInRank[i] > 1) temp = true;
+                if (numInRank[i] > 1) pairJacksOrBetter = true;
             }
-            if (temp) return PokerHandType.JACKS_OR_BETTER;
+            if (pairJacksOrBetter) return PokerHandType.JACKS_OR_BETTER;
         }
         return PokerHandType.HIGH_CARD;
     }

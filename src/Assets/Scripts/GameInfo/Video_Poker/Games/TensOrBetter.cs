@@ -54,12 +54,12 @@ public class TensOrBetter : VideoPokerGame
         }
         if (two == 1)
         {
-            bool temp = false;
+            bool pairTensOrBetter = false;
             for (int i = (int)Card.CardValue.TEN; i <= (int)Card.CardValue.ACE; i++)
             {
-                if (numInRank[i] > 1) temp = true;
+                if (numInRank[i] > 1) pairTensOrBetter = true;
             }
-            if (temp) return PokerHandType.ONE_PAIR;
+            if (pairTensOrBetter) return PokerHandType.ONE_PAIR;
         }
         return PokerHandType.HIGH_CARD;
     }
