@@ -366,7 +366,7 @@ public class VideoPokerGame : MonoBehaviour
         int rank = (int)testRanks[0]; //start by looking for a 1 -> Ace
         for (int i = 0; i < testRanks.Count; )
         {
-            if ((int)rank != (int)testRanks[i])  // missing rank
+            if (rank != (int)testRanks[i])  // missing rank
             {
                 if (wildsUsed >= wildsToUse)
                 {
@@ -392,7 +392,7 @@ public class VideoPokerGame : MonoBehaviour
         int rank = (int)ranks[0];
         for (int i = 0; i < ranks.Count; )
         {
-            if ((int)rank != (int)ranks[i])  // missing rank
+            if (rank != (int)ranks[i])  // missing rank
             {
                 if (wildsUsed >= wildsToUse)
                 {
