@@ -276,8 +276,8 @@ namespace Ixlaria
                 dict[i] = 0;
             }
 
-            foreach (int hitThing in hitHistory) {
-                dict[hitThing] = dict[hitThing] + 1;
+            foreach (int hitNumber in hitHistory) {
+                dict[hitNumber] = dict[hitNumber] + 1;
             }
 
             List<KeyValuePair<int, int>> list = dict.ToList();
@@ -630,8 +630,8 @@ namespace Ixlaria
             int ctr = 0;
             foreach (SpriteRenderer ball in kenoBalls)
             {
-                int kn = GetKenoNumberHit();
-                kenoHitNumbers.Add(kn);
+                int kenoNumber = GetKenoNumberHit();
+                kenoHitNumbers.Add(kenoNumber);
                 SpriteRenderer ballObject = ball;
 
                 int pos = ctr + 1;
@@ -639,7 +639,7 @@ namespace Ixlaria
 
                 foreach (KenoPaytableView card in kenoCards)
                 {
-                    var hit = card.dropKenoBall(kn, kenoPick, pos);
+                    var hit = card.dropKenoBall(kenoNumber, kenoPick, pos);
                     if (hit == true)
                     {
                         isHit = hit;
@@ -649,7 +649,7 @@ namespace Ixlaria
 
                 if (controlCard != null)
                 {
-                    controlCard.dropKenoBall(kn, kenoPick, pos);
+                    controlCard.dropKenoBall(kenoNumber, kenoPick, pos);
                 }
 
                 if (isHit)
@@ -665,7 +665,7 @@ namespace Ixlaria
 
 
                 var iv = ctr;
-                ballObject.GetComponentInChildren<TextMeshPro>(true).text = kn.ToString();
+                ballObject.GetComponentInChildren<TextMeshPro>(true).text = kenoNumber.ToString();
                 ballObject.gameObject.SetActive(true);
                 int yPos = (iv / 2) * (int)ballObject.bounds.size.y - 5 * ((int)ballObject.bounds.size.y) + ((int)ballObject.bounds.size.y) / 2;
 
@@ -691,12 +691,12 @@ namespace Ixlaria
             bool kennoNumberIsValid = false;
             while (!kennoNumberIsValid)
             {
-                int rng = (int)RNGManager.getRandomRange(pRNGs.RngMersenneTwister, 1, 80 + 1);
-                if (!hitNumbers[rng - 1])
+                int drawnNumber = (int)RNGManager.getRandomRange(pRNGs.RngMersenneTwister, 1, 80 + 1);
+                if (!hitNumbers[drawnNumber - 1])
                 {
                     kennoNumberIsValid = true;
-                    hitNumbers[rng - 1] = true;
-                    kennoNumber = rng;
+                    hitNumbers[drawnNumber - 1] = true;
+                    kennoNumber = drawnNumber;
                 }
             }
 
