@@ -55,8 +55,8 @@ namespace Ixlaria
 			var sortedPayDict = videoPokerGame.paytable.OrderBy (kvp => kvp.Value.payout).Reverse ();
 			foreach (KeyValuePair<VideoPokerGame.PokerHandType,VideoPokerGame.PaytableItem> kvp in sortedPayDict) {
 				if (kvp.Value.payout > 0) {
-					int lineIndex = (int)payoutTitleBox.rectTransform.rect.height / videoPokerGame.paytable.Count;
-					paytableLineLabel.textContainer.height = lineIndex;
+					int lineHeight = (int)payoutTitleBox.rectTransform.rect.height / videoPokerGame.paytable.Count;
+					paytableLineLabel.textContainer.height = lineHeight;
 					float globalTop = -((int)payoutTitleBox.rectTransform.rect.height / 2) + paytableLineLabel.textContainer.height / 2.0f;
 					TextMeshPro textLabel = (TextMeshPro)Instantiate (paytableLineLabel);
 					labels.Add (textLabel);
@@ -69,19 +69,19 @@ namespace Ixlaria
 					textLabel.alignment = TextAlignmentOptions.Left;
 
 					int payoutForBet = kvp.Value.payout;
-					int payourBox = 0;
+					int payoutColumn = 0;
 					foreach (Image payoutBox in payBoxes) {
 						TextMeshPro payoutHandLabel = (TextMeshPro)Instantiate (paytableLineLabel);
 						labels.Add (payoutHandLabel);
-						payoutHandLabel.name = "PayoutColumn" + payourBox + "Item" + payoutIndex.ToString ();
-						payoutHandLabel.text = (payoutForBet * (payourBox + 1)).ToString ();
+						payoutHandLabel.name = "PayoutColumn" + payoutColumn + "Item" + payoutIndex.ToString ();
+						payoutHandLabel.text = (payoutForBet * (payoutColumn + 1)).ToString ();
 						payoutHandLabel.transform.parent = payoutBox.gameObject.transform;
 						payoutHandLabel.transform.localPosition = new Vector3 (0.0f, -globalTop - payoutIndex * textLabel.textContainer.height, 0.0f);
 						payoutHandLabel.transform.localScale = payoutBox.gameObject.transform.localScale;
 						payoutHandLabel.textContainer.width = payoutBox.rectTransform.rect.width - 10;
 						payoutHandLabel.textContainer.height = textLabel.textContainer.height;
 						payoutHandLabel.alignment = TextAlignmentOptions.Right;
-						payourBox++;
+						payoutColumn++;
 					}
 
 					payoutIndex++;
@@ -122,8 +122,8 @@ namespace Ixlaria
 			}
 
 			foreach (Image payoutBox in payBoxes) {
-				TextMeshPro[] paycs = payoutBox.GetComponentsInChildren<TextMeshPro> ();
-				foreach (TextMeshPro cell in paycs) {
+				TextMeshPro[] payoutCells = payoutBox.GetComponentsInChildren<TextMeshPro> ();
+				foreach (TextMeshPro cell in payoutCells) {
 					cell.color = new Color (1.0f, 1.0f, 0);
 				}
 			}
