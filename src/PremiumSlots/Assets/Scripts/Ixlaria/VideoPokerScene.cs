@@ -21,7 +21,7 @@ namespace Ixlaria
 
 		private Card jokerOne;
 		private Card jokerTwo;
-		private int extraHandCount = 0;
+		private int handCount = 0;
 
 		public GameObject flashingInfo;
 
@@ -135,9 +135,9 @@ namespace Ixlaria
 
 			PokerBetSelectDialog dialog = PSUIManager.Instance.OpenCustomDialog<PokerBetSelectDialog>();
 
-            PSDialog p_dialog = dialog.GetComponent<PSDialog>();
+            PSDialog psDialog = dialog.GetComponent<PSDialog>();
 
-            p_dialog.CloseDelegate = OnChangeBetClosed;
+            psDialog.CloseDelegate = OnChangeBetClosed;
 
 		}
 
@@ -313,10 +313,10 @@ namespace Ixlaria
 
 				long coinsNeeded = Convert.ToInt64(paytableView.GetBetMultiple() * totalBet);
 
-				if(this.extraHandCount > 1)
+				if(this.handCount > 1)
                 {
-					Debug.Log("extra hand count " + this.extraHandCount);
-					coinsNeeded *= this.extraHandCount;
+					Debug.Log("extra hand count " + this.handCount);
+					coinsNeeded *= this.handCount;
                 }
 
 				Dictionary<string, long> toDeductFromInventory = new Dictionary<string, long>();
@@ -384,7 +384,7 @@ namespace Ixlaria
 					indicator.gameObject.SetActive(false);
 					pile.firstCard().hold = false;
 
-					if(this.extraHandCount > 0)
+					if(this.handCount > 0)
                     {
 						foreach (VideoPokerHandView hand in hands)
 						{
@@ -397,17 +397,17 @@ namespace Ixlaria
 				{
 					Vector3 cardScale = pile.firstCard().gameObject.transform.localScale;
 
-					Sequence clickme = DOTween.Sequence();
+					Sequence holdPulse = DOTween.Sequence();
 
 					indicator.gameObject.SetActive(true);
 					pile.firstCard().hold = true;
 
-					clickme.Append(pile.firstCard().gameObject.transform.DOScale(cardScale * 1.02f, 0.1f).SetEase(Ease.OutQuart));
-					clickme.Append(pile.firstCard().gameObject.transform.DOScale(cardScale, 0.1f).SetEase(Ease.OutQuart));
+					holdPulse.Append(pile.firstCard().gameObject.transform.DOScale(cardScale * 1.02f, 0.1f).SetEase(Ease.OutQuart));
+					holdPulse.Append(pile.firstCard().gameObject.transform.DOScale(cardScale, 0.1f).SetEase(Ease.OutQuart));
 
-					clickme.Play();
+					holdPulse.Play();
 
-					if (this.extraHandCount > 0)
+					if (this.handCount > 0)
 					{
 						foreach (VideoPokerHandView hand in hands)
 						{
@@ -608,7 +608,7 @@ namespace Ixlaria
 				});
 				cardDeal.Play();
 
-				if (this.extraHandCount > 0)
+				if (this.handCount > 0)
 				{
 					foreach (VideoPokerHandView hand in hands)
 					{
@@ -625,14 +625,14 @@ namespace Ixlaria
 
 				cardDeal.AppendInterval(dealTime * 1.3f);
 
-				if(this.extraHandCount > 0)
+				if(this.handCount > 0)
                 {
 					foreach (VideoPokerHandView hand in hands)
 					{
 						VideoPokerHandView h = hand; //scoping
 						if (dealTime > 0)
 						{
-							if (extraHandCount >= 25)
+							if (handCount >= 25)
 							{
 								h.dealCardsAnimated(cardDeal, dealTime / 2, this.cardDealSound);
 							}
@@ -761,7 +761,7 @@ namespace Ixlaria
 						lastWinTotal = 0;
 					}
 
-					if (this.extraHandCount > 0)
+					if (this.handCount > 0)
 					{
 						long totalWinningsThisRound = 0;
 
@@ -859,7 +859,7 @@ namespace Ixlaria
 
 
 
-				if (this.extraHandCount > 0)
+				if (this.handCount > 0)
 				{
 					foreach (VideoPokerHandView hand in hands)
 					{
@@ -870,7 +870,7 @@ namespace Ixlaria
 
 				dealCards();
 
-				if (this.extraHandCount > 0)
+				if (this.handCount > 0)
 				{
 					foreach (VideoPokerHandView hand in hands)
 					{
@@ -920,7 +920,7 @@ namespace Ixlaria
 					count++;
 				}
 
-				if (this.extraHandCount > 0)
+				if (this.handCount > 0)
                 {
 					foreach (VideoPokerHandView hand in hands)
 					{
@@ -1012,9 +1012,9 @@ namespace Ixlaria
 		{
 			if (PlayerPrefs.HasKey("video_poker_hand_count"))
             {
-				extraHandCount = PlayerPrefs.GetInt("video_poker_hand_count");
+				handCount = PlayerPrefs.GetInt("video_poker_hand_count");
 
-				if(extraHandCount > 1)
+				if(handCount > 1)
                 {
 					flashingInfo.transform.localPosition = new Vector3(0, 0, 0);
                 }
@@ -1040,7 +1040,7 @@ namespace Ixlaria
 
 			paytableView.setVideoPokerGame(videoPokerGame);
 
-			if(this.extraHandCount > 1)
+			if(this.handCount > 1)
             {
 				foreach (VideoPokerHandView hand in hands)
 				{						
@@ -1171,7 +1171,7 @@ namespace Ixlaria
 
 			this.state = GameState.initial;
 
-			if(this.extraHandCount > 0)
+			if(this.handCount > 0)
             {
 				foreach (VideoPokerHandView hand in hands)
 				{
@@ -1251,7 +1251,7 @@ namespace Ixlaria
 			if (videoPokerGame != null)
 				Destroy(videoPokerGame.gameObject);
 
-			if(this.extraHandCount > 0)
+			if(this.handCount > 0)
             {
 				foreach (VideoPokerHandView hand in hands)
 				{
