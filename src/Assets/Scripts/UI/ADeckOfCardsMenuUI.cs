@@ -15,8 +15,8 @@ public class ADeckOfCardsMenuUI : MonoBehaviour {
         if (gmMan != null)
         {
             GameObject go = GameObject.Find("GameManager") as GameObject;
-            var video = go.GetComponent<FreePlayState>();
-            gmMan.PushGameState(video);
+            var freePlayState = go.GetComponent<FreePlayState>();
+            gmMan.PushGameState(freePlayState);
         }
 
     }
@@ -27,8 +27,8 @@ public class ADeckOfCardsMenuUI : MonoBehaviour {
         if (gmMan != null)
         {
             GameObject go = GameObject.Find("GameManager") as GameObject;
-            var video = go.GetComponent<HighOrLowState>();
-            gmMan.PushGameState(video);
+            var highOrLowState = go.GetComponent<HighOrLowState>();
+            gmMan.PushGameState(highOrLowState);
         }
 
     }

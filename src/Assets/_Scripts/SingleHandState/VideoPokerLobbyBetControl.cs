@@ -28,8 +28,8 @@ namespace Ixlaria
             onscreenButtonLabel.text = "$" + newVisibleBet.ToString(".##");
             Debug.Log("OnChangeBetClosed Read and Set new bet amount " + newVisibleBet);
 
-            PSInventory c_Inventory = PSGlobals.GetManager<PSPlayer>().GetInventory("currency");
-            long displayAmount = c_Inventory.GetCount("coin");
+            PSInventory inventory = PSGlobals.GetManager<PSPlayer>().GetInventory("currency");
+            long displayAmount = inventory.GetCount("coin");
             PSHudResourceDisplay videoPokerCreditsDisplay = GameObject.Find("CreditsDisplay").GetComponent<PSHudResourceDisplay>();
             videoPokerCreditsDisplay.SetAmount(displayAmount);
         }

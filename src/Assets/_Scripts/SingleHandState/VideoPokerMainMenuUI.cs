@@ -15,8 +15,8 @@ namespace Ixlaria
 		{
 			selectSound.Play ();
 
-			PSGameStateManager gameState = PSGlobals.GetManager<PSGameStateManager> ();
-			if (gameState != null) {
+			PSGameStateManager gameStateManager = PSGlobals.GetManager<PSGameStateManager> ();
+			if (gameStateManager != null) {
 				PSGlobals.currentVideoPokerGame = videoPokerGame.name;
 				Debug.Log ("PSGlobals.currentVideoPokerGame " + PSGlobals.currentVideoPokerGame);
 				GameObject gameManager = GameObject.Find ("GameManager");
@@ -33,34 +33,34 @@ namespace Ixlaria
 
 				if (handsCount == 1) {
 					VideoPokerState videoPokerState = gameManager.GetComponent<VideoPokerState> ();
-					gameState.PushGameState (videoPokerState);
+					gameStateManager.PushGameState (videoPokerState);
                 }
                 else if (handsCount == 3)
                 {
                     MultihandVideoPokerState multiHandVideoPokerState = gameManager.GetComponent<MultihandVideoPokerState>();
-                    gameState.PushGameState(multiHandVideoPokerState);
+                    gameStateManager.PushGameState(multiHandVideoPokerState);
                 }
                 else if (handsCount == 5)
 				{
 					FiveHandVideoPokerState fiveHandVideoPokerState = gameManager.GetComponent<FiveHandVideoPokerState> ();
-					gameState.PushGameState (fiveHandVideoPokerState);
+					gameStateManager.PushGameState (fiveHandVideoPokerState);
 
                 }
                 else if (handsCount == 25)
                 {
                     TwentyHandVideoPokerState twentyFiveHandVideoPokerState = gameManager.GetComponent<TwentyHandVideoPokerState>();
-                    gameState.PushGameState(twentyFiveHandVideoPokerState);
+                    gameStateManager.PushGameState(twentyFiveHandVideoPokerState);
 
                 }
                 else if (handsCount == 50)
                 {
                     FiftyHandVideoPokerState fiftyHandVideoPokerState = gameManager.GetComponent<FiftyHandVideoPokerState>();
-                    gameState.PushGameState(fiftyHandVideoPokerState);
+                    gameStateManager.PushGameState(fiftyHandVideoPokerState);
 
                 }
 				else {
 					TenHandVideoPokerState tenHandVideoPokerState = gameManager.GetComponent<TenHandVideoPokerState> ();
-					gameState.PushGameState (tenHandVideoPokerState);
+					gameStateManager.PushGameState (tenHandVideoPokerState);
 
 				}
 			}

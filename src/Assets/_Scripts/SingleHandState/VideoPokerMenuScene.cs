@@ -31,13 +31,13 @@ namespace Ixlaria
 		{
 			selectSound.Play ();
 
-			PSGameStateManager gameState = PSGlobals.GetManager<PSGameStateManager> ();
-			if (gameState != null) {
+			PSGameStateManager gameStateManager = PSGlobals.GetManager<PSGameStateManager> ();
+			if (gameStateManager != null) {
 				PSGlobals.currentVideoPokerGame = videoPokerGame.name;
 				Debug.Log ("PSGlobals.currentVideoPokerGame " + PSGlobals.currentVideoPokerGame);
 				GameObject gameManager = GameObject.Find ("GameManager");
 				VideoPokerState videoPokerState = gameManager.GetComponent<VideoPokerState> ();
-				gameState.PushGameState (videoPokerState);
+				gameStateManager.PushGameState (videoPokerState);
 			}
 		}
 
