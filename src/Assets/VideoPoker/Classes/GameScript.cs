@@ -74,7 +74,7 @@ public class GameScript : MonoBehaviour {
 						
 			Debug.Log("draw a card "+card.suit+" "+card.rank);
 
-			Sequence mequence = DOTween.Sequence();
+			Sequence sequence = DOTween.Sequence();
 
 
 
@@ -86,26 +86,26 @@ public class GameScript : MonoBehaviour {
 			Vector3 oldScale = card.gameObject.transform.localScale;
 		
 			float movetowinRatio = 0.7f;
-			mequence.Append( card.gameObject.transform.DOScale(newScale,scaleupDuration) );
-			mequence.Append( card.gameObject.transform.DOScaleX(0,scaledownDuration) );
-			mequence.AppendCallback(card.flip);
-			mequence.Append( card.gameObject.transform.DOScaleX(newScale.x,scaledownDuration) );
-			mequence.Append( card.gameObject.transform.DOScale(oldScale,scaleupDuration) );
+			sequence.Append( card.gameObject.transform.DOScale(newScale,scaleupDuration) );
+			sequence.Append( card.gameObject.transform.DOScaleX(0,scaledownDuration) );
+			sequence.AppendCallback(card.flip);
+			sequence.Append( card.gameObject.transform.DOScaleX(newScale.x,scaledownDuration) );
+			sequence.Append( card.gameObject.transform.DOScale(oldScale,scaleupDuration) );
 
 			Debug.Log("local position"+wastePile.gameObject.transform.localPosition.x);
 				if (win) {
 				float tx = wastePile.count()*-100f;
 
 					float totalTime = scaleupDuration*2 + scaledownDuration*2;
-					mequence.Append(card.gameObject.transform.DOLocalMoveX(tx,movetowasteDuration,false ) );
-					mequence.Insert(totalTime,card.gameObject.transform.DOScale(movetowinRatio,movetowasteDuration ));
+					sequence.Append(card.gameObject.transform.DOLocalMoveX(tx,movetowasteDuration,false ) );
+					sequence.Insert(totalTime,card.gameObject.transform.DOScale(movetowinRatio,movetowasteDuration ));
 				wastePile.addCardAnimated(card,totalTime);
 
 
 			}
 
-			mequence.AppendCallback(this.completeCardFlip);
-			mequence.Play();
+			sequence.AppendCallback(this.completeCardFlip);
+			sequence.Play();
 		}
 		isUpdateNeccessary = true;
 
@@ -143,9 +143,9 @@ public class GameScript : MonoBehaviour {
 
 	public void turnDeck() {
 		while(	wastePile.count()>0 ) {
-			Card addCard = wastePile.getCard();
-			addCard.flip();
-			deckPile.addCard(addCard);
+			Card card = wastePile.getCard();
+			card.flip();
+			deckPile.addCard(card);
 		}
 		isUpdateNeccessary = true;
 	}

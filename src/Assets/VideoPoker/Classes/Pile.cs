@@ -79,8 +79,8 @@ public class Pile : MonoBehaviour {
 			removedCards.Add(cards[i]);
 			// remove **after** enumeration
 		}
-		foreach(Card foundIt in removedCards) {
-			cards.Remove(foundIt);	
+		foreach(Card removedCard in removedCards) {
+			cards.Remove(removedCard);	
 		}
 		return removedCards;
 	}
