@@ -399,7 +399,7 @@ namespace Ixlaria
 
             PSInventory inventory = PSGlobals.GetManager<PSPlayer>().GetInventory("currency");
             long storedBetAmount = PlayerPrefsX.GetLong("video_poker_bet");
-            long bet = Convert.ToInt64(betMultiple * storedBetAmount);
+            long bet = betMultiple * storedBetAmount;
             Debug.Log("Play with Bet: " + bet);
             Dictionary<string, long> items = new Dictionary<string, long>();
             items.Add("coin", bet);
@@ -691,7 +691,7 @@ namespace Ixlaria
             bool kennoNumberIsValid = false;
             while (!kennoNumberIsValid)
             {
-                int drawnNumber = (int)RNGManager.getRandomRange(pRNGs.RngMersenneTwister, 1, 80 + 1);
+                int drawnNumber = RNGManager.getRandomRange(pRNGs.RngMersenneTwister, 1, 80 + 1);
                 if (!hitNumbers[drawnNumber - 1])
                 {
                     kennoNumberIsValid = true;

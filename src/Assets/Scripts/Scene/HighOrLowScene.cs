@@ -24,7 +24,7 @@ namespace Ixlaria
             PSGameStateManager gmMan = PSGlobals.GetManager<PSGameStateManager>();
             if (gmMan != null)
             {
-                GameObject go = GameObject.Find("GameManager") as GameObject;
+                GameObject go = GameObject.Find("GameManager");
                 var menu = go.GetComponent<VideoPokerMenuState>();
                 gmMan.PushGameState(menu);
             }

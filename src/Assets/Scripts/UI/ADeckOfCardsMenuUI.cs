@@ -14,7 +14,7 @@ public class ADeckOfCardsMenuUI : MonoBehaviour {
         PSGameStateManager gmMan = PSGlobals.GetManager<PSGameStateManager>();
         if (gmMan != null)
         {
-            GameObject go = GameObject.Find("GameManager") as GameObject;
+            GameObject go = GameObject.Find("GameManager");
             var freePlayState = go.GetComponent<FreePlayState>();
             gmMan.PushGameState(freePlayState);
         }
@@ -26,7 +26,7 @@ public class ADeckOfCardsMenuUI : MonoBehaviour {
         PSGameStateManager gmMan = PSGlobals.GetManager<PSGameStateManager>();
         if (gmMan != null)
         {
-            GameObject go = GameObject.Find("GameManager") as GameObject;
+            GameObject go = GameObject.Find("GameManager");
             var highOrLowState = go.GetComponent<HighOrLowState>();
             gmMan.PushGameState(highOrLowState);
         }

@@ -58,7 +58,7 @@ namespace Ixlaria
 					int lineHeight = (int)payoutTitleBox.rectTransform.rect.height / videoPokerGame.paytable.Count;
 					paytableLineLabel.textContainer.height = lineHeight;
 					float globalTop = -((int)payoutTitleBox.rectTransform.rect.height / 2) + paytableLineLabel.textContainer.height / 2.0f;
-					TextMeshPro textLabel = (TextMeshPro)Instantiate (paytableLineLabel);
+					TextMeshPro textLabel = Instantiate (paytableLineLabel);
 					labels.Add (textLabel);
 					textLabel.name = "PayoutName" + payoutIndex.ToString ();
 					textLabel.text = kvp.Value.name;
@@ -71,7 +71,7 @@ namespace Ixlaria
 					int payoutForBet = kvp.Value.payout;
 					int payoutColumn = 0;
 					foreach (Image payoutBox in payBoxes) {
-						TextMeshPro payoutHandLabel = (TextMeshPro)Instantiate (paytableLineLabel);
+						TextMeshPro payoutHandLabel = Instantiate (paytableLineLabel);
 						labels.Add (payoutHandLabel);
 						payoutHandLabel.name = "PayoutColumn" + payoutColumn + "Item" + payoutIndex.ToString ();
 						payoutHandLabel.text = (payoutForBet * (payoutColumn + 1)).ToString ();

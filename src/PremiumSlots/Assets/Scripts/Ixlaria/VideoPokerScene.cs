@@ -311,7 +311,7 @@ namespace Ixlaria
 				long totalBet = PlayerPrefsX.GetLong("video_poker_bet");
 
 
-				long coinsNeeded = Convert.ToInt64(paytableView.GetBetMultiple() * totalBet);
+				long coinsNeeded = paytableView.GetBetMultiple() * totalBet;
 
 				if(this.handCount > 1)
                 {
@@ -482,7 +482,7 @@ namespace Ixlaria
 
 						inventory.Add("coin", lastWinTotal);
 
-						long multiple = lastWinTotal / (Convert.ToInt64(totalBet));
+						long multiple = lastWinTotal / totalBet;
 
 						if (winBackground)
 						{
@@ -504,7 +504,7 @@ namespace Ixlaria
 
 						inventory.Add("coin", lastWinTotal);
 
-						long multiple = lastWinTotal / (Convert.ToInt64(totalBet));
+						long multiple = lastWinTotal / totalBet;
 
 						if (winBackground)
 						{
