@@ -664,10 +664,9 @@ namespace Ixlaria
 
 
 
-                var iv = ctr;
                 ballObject.GetComponentInChildren<TextMeshPro>(true).text = kenoNumber.ToString();
                 ballObject.gameObject.SetActive(true);
-                int yPos = (iv / 2) * (int)ballObject.bounds.size.y - 5 * ((int)ballObject.bounds.size.y) + ((int)ballObject.bounds.size.y) / 2;
+                int yPos = (ctr / 2) * (int)ballObject.bounds.size.y - 5 * ((int)ballObject.bounds.size.y) + ((int)ballObject.bounds.size.y) / 2;
 
                 kenoPick.Append(
                     ballObject.gameObject.transform.DOMoveY(bottomPaytable.transform.position.y + yPos, 0.3f)
