@@ -116,10 +116,10 @@ namespace Ixlaria
             if (controlCard != null)
             {
 
-                foreach (KenoPaytableView ctrl in kenoCards)
+                foreach (KenoPaytableView card in kenoCards)
                 {
-                    ctrl.SetBetMultiple(0);
-                    ctrl.ClickErase();
+                    card.SetBetMultiple(0);
+                    card.ClickErase();
                 }
             }
 
@@ -197,10 +197,10 @@ namespace Ixlaria
 
 
         public void OnEraseAll() {
-            foreach (KenoPaytableView ctrl in kenoCards)
+            foreach (KenoPaytableView card in kenoCards)
             {
-                if (ctrl.pickCount > 0) {
-                    ctrl.ClickErase();
+                if (card.pickCount > 0) {
+                    card.ClickErase();
                 }
             }
 
@@ -209,11 +209,11 @@ namespace Ixlaria
         }
 
         public void OnQuikPickAll() {
-            foreach (KenoPaytableView ctrl in kenoCards)
+            foreach (KenoPaytableView card in kenoCards)
             {
-                if (ctrl.pickCount > 0)
+                if (card.pickCount > 0)
                 {
-                    ctrl.QuickPick();
+                    card.QuickPick();
                 }
             }
             controlCard.Refresh();            
@@ -230,12 +230,12 @@ namespace Ixlaria
         private void enableControlCardUI() {
             // compute bet
             int controlCardBetMultiple = 0;
-            foreach (KenoPaytableView ctrl in kenoCards) {
-                if (ctrl.isPlayable())
+            foreach (KenoPaytableView card in kenoCards) {
+                if (card.isPlayable())
                 {
-                    controlCardBetMultiple += ctrl.getBetMultiple();
+                    controlCardBetMultiple += card.getBetMultiple();
                 }
-                ctrl.gameObject.SetActive(false);
+                card.gameObject.SetActive(false);
             }
             betMultiplierLabel.text = "BET " + controlCardBetMultiple.ToString();
 
@@ -367,9 +367,9 @@ namespace Ixlaria
         {
 
             int pickCount = 0;
-            foreach (KenoPaytableView ctrl in kenoCards)
+            foreach (KenoPaytableView card in kenoCards)
             {
-                pickCount += ctrl.pickCount;
+                pickCount += card.pickCount;
             }
 
             if (pickCount == 0)
@@ -381,10 +381,10 @@ namespace Ixlaria
             }
 
             int betMultiple = 0;
-            foreach (KenoPaytableView ctrl in kenoCards)
+            foreach (KenoPaytableView card in kenoCards)
             {
-                if (ctrl.getPickCount() > 0) {
-                    betMultiple = ctrl.getBetMultiple() + betMultiple;
+                if (card.getPickCount() > 0) {
+                    betMultiple = card.getBetMultiple() + betMultiple;
                 }
             }
 
@@ -438,9 +438,9 @@ namespace Ixlaria
             winLabel.text = "WIN 0";
 
             // reset the ui state to prepare for a new game
-            foreach (KenoPaytableView ctrl in kenoCards)
+            foreach (KenoPaytableView card in kenoCards)
             {
-                ctrl.resetGame();
+                card.resetGame();
             }
 
             if (controlCard != null)
@@ -555,10 +555,10 @@ namespace Ixlaria
         private void showPayout() {
 
             int grossWin = 0;
-            foreach (KenoPaytableView ctrl in kenoCards)
+            foreach (KenoPaytableView card in kenoCards)
             {
-                if (ctrl.getPickCount() > 0) {
-                    grossWin = ctrl.getPayout() * ctrl.getBetMultiple()+grossWin;
+                if (card.getPickCount() > 0) {
+                    grossWin = card.getPayout() * card.getBetMultiple()+grossWin;
                 }
             }
 
@@ -826,9 +826,9 @@ namespace Ixlaria
 
             // Check if we need to activate the auto spin (deal button)
             bool betMaxActive = false;
-            foreach (KenoPaytableView ctrl in kenoCards)
+            foreach (KenoPaytableView card in kenoCards)
             {
-                if (ctrl.hasActiveWinRow()) {
+                if (card.hasActiveWinRow()) {
                     betMaxActive = true;
                 }
             }
