@@ -116,10 +116,10 @@ namespace Ixlaria
             if (controlCard != null)
             {
 
-                foreach (KenoPaytableView ctrl in kenoCards)
+                foreach (KenoPaytableView card in kenoCards)
                 {
-                    ctrl.SetBetMultiple(0);
-                    ctrl.ClickErase();
+                    card.SetBetMultiple(0);
+                    card.ClickErase();
                 }
             }
 
@@ -197,10 +197,10 @@ namespace Ixlaria
 
 
         public void OnEraseAll() {
-            foreach (KenoPaytableView ctrl in kenoCards)
+            foreach (KenoPaytableView card in kenoCards)
             {
-                if (ctrl.pickCount > 0) {
-                    ctrl.ClickErase();
+                if (card.pickCount > 0) {
+                    card.ClickErase();
                 }
             }
 
@@ -209,11 +209,11 @@ namespace Ixlaria
         }
 
         public void OnQuikPickAll() {
-            foreach (KenoPaytableView ctrl in kenoCards)
+            foreach (KenoPaytableView card in kenoCards)
             {
-                if (ctrl.pickCount > 0)
+                if (card.pickCount > 0)
                 {
-                    ctrl.QuickPick();
+                    card.QuickPick();
                 }
             }
             controlCard.Refresh();            
@@ -230,12 +230,12 @@ namespace Ixlaria
         private void enableControlCardUI() {
             // compute bet
             int controlCardBetMultiple = 0;
-            foreach (KenoPaytableView ctrl in kenoCards) {
-                if (ctrl.isPlayable())
+            foreach (KenoPaytableView card in kenoCards) {
+                if (card.isPlayable())
                 {
-                    controlCardBetMultiple += ctrl.getBetMultiple();
+                    controlCardBetMultiple += card.getBetMultiple();
                 }
-                ctrl.gameObject.SetActive(false);
+                card.gameObject.SetActive(false);
             }
             betMultiplierLabel.text = "BET " + controlCardBetMultiple.ToString();
 
@@ -276,8 +276,8 @@ namespace Ixlaria
                 dict[i] = 0;
             }
 
-            foreach (int hitThing in hitHistory) {
-                dict[hitThing] = dict[hitThing] + 1;
+            foreach (int hitNumber in hitHistory) {
+                dict[hitNumber] = dict[hitNumber] + 1;
             }
 
             List<KeyValuePair<int, int>> list = dict.ToList();
@@ -367,9 +367,9 @@ namespace Ixlaria
         {
 
             int pickCount = 0;
-            foreach (KenoPaytableView ctrl in kenoCards)
+            foreach (KenoPaytableView card in kenoCards)
             {
-                pickCount += ctrl.pickCount;
+                pickCount += card.pickCount;
             }
 
             if (pickCount == 0)
@@ -381,10 +381,10 @@ namespace Ixlaria
             }
 
             int betMultiple = 0;
-            foreach (KenoPaytableView ctrl in kenoCards)
+            foreach (KenoPaytableView card in kenoCards)
             {
-                if (ctrl.getPickCount() > 0) {
-                    betMultiple = ctrl.getBetMultiple() + betMultiple;
+                if (card.getPickCount() > 0) {
+                    betMultiple = card.getBetMultiple() + betMultiple;
                 }
             }
 
@@ -399,7 +399,7 @@ namespace Ixlaria
 
             PSInventory inventory = PSGlobals.GetManager<PSPlayer>().GetInventory("currency");
             long storedBetAmount = PlayerPrefsX.GetLong("video_poker_bet");
-            long bet = Convert.ToInt64(betMultiple * storedBetAmount);
+            long bet = betMultiple * storedBetAmount;
             Debug.Log("Play with Bet: " + bet);
             Dictionary<string, long> items = new Dictionary<string, long>();
             items.Add("coin", bet);
@@ -438,9 +438,9 @@ namespace Ixlaria
             winLabel.text = "WIN 0";
 
             // reset the ui state to prepare for a new game
-            foreach (KenoPaytableView ctrl in kenoCards)
+            foreach (KenoPaytableView card in kenoCards)
             {
-                ctrl.resetGame();
+                card.resetGame();
             }
 
             if (controlCard != null)
@@ -555,10 +555,10 @@ namespace Ixlaria
         private void showPayout() {
 
             int grossWin = 0;
-            foreach (KenoPaytableView ctrl in kenoCards)
+            foreach (KenoPaytableView card in kenoCards)
             {
-                if (ctrl.getPickCount() > 0) {
-                    grossWin = ctrl.getPayout() * ctrl.getBetMultiple()+grossWin;
+                if (card.getPickCount() > 0) {
+                    grossWin = card.getPayout() * card.getBetMultiple()+grossWin;
                 }
             }
 
@@ -630,8 +630,8 @@ namespace Ixlaria
             int ctr = 0;
             foreach (SpriteRenderer ball in kenoBalls)
             {
-                int kn = GetKenoNumberHit();
-                kenoHitNumbers.Add(kn);
+                int kenoNumber = GetKenoNumberHit();
+                kenoHitNumbers.Add(kenoNumber);
                 SpriteRenderer ballObject = ball;
 
                 int pos = ctr + 1;
@@ -639,7 +639,7 @@ namespace Ixlaria
 
                 foreach (KenoPaytableView card in kenoCards)
                 {
-                    var hit = card.dropKenoBall(kn, kenoPick, pos);
+                    var hit = card.dropKenoBall(kenoNumber, kenoPick, pos);
                     if (hit == true)
                     {
                         isHit = hit;
@@ -649,7 +649,7 @@ namespace Ixlaria
 
                 if (controlCard != null)
                 {
-                    controlCard.dropKenoBall(kn, kenoPick, pos);
+                    controlCard.dropKenoBall(kenoNumber, kenoPick, pos);
                 }
 
                 if (isHit)
@@ -664,10 +664,9 @@ namespace Ixlaria
 
 
 
-                var iv = ctr;
-                ballObject.GetComponentInChildren<TextMeshPro>(true).text = kn.ToString();
+                ballObject.GetComponentInChildren<TextMeshPro>(true).text = kenoNumber.ToString();
                 ballObject.gameObject.SetActive(true);
-                int yPos = (iv / 2) * (int)ballObject.bounds.size.y - 5 * ((int)ballObject.bounds.size.y) + ((int)ballObject.bounds.size.y) / 2;
+                int yPos = (ctr / 2) * (int)ballObject.bounds.size.y - 5 * ((int)ballObject.bounds.size.y) + ((int)ballObject.bounds.size.y) / 2;
 
                 kenoPick.Append(
                     ballObject.gameObject.transform.DOMoveY(bottomPaytable.transform.position.y + yPos, 0.3f)
@@ -691,12 +690,12 @@ namespace Ixlaria
             bool kennoNumberIsValid = false;
             while (!kennoNumberIsValid)
             {
-                int rng = (int)RNGManager.getRandomRange(pRNGs.RngMersenneTwister, 1, 80 + 1);
-                if (!hitNumbers[rng - 1])
+                int drawnNumber = RNGManager.getRandomRange(pRNGs.RngMersenneTwister, 1, 80 + 1);
+                if (!hitNumbers[drawnNumber - 1])
                 {
                     kennoNumberIsValid = true;
-                    hitNumbers[rng - 1] = true;
-                    kennoNumber = rng;
+                    hitNumbers[drawnNumber - 1] = true;
+                    kennoNumber = drawnNumber;
                 }
             }
 
@@ -827,9 +826,9 @@ namespace Ixlaria
 
             // Check if we need to activate the auto spin (deal button)
             bool betMaxActive = false;
-            foreach (KenoPaytableView ctrl in kenoCards)
+            foreach (KenoPaytableView card in kenoCards)
             {
-                if (ctrl.hasActiveWinRow()) {
+                if (card.hasActiveWinRow()) {
                     betMaxActive = true;
                 }
             }

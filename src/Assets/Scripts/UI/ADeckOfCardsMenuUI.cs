@@ -14,9 +14,9 @@ public class ADeckOfCardsMenuUI : MonoBehaviour {
         PSGameStateManager gmMan = PSGlobals.GetManager<PSGameStateManager>();
         if (gmMan != null)
         {
-            GameObject go = GameObject.Find("GameManager") as GameObject;
-            var video = go.GetComponent<FreePlayState>();
-            gmMan.PushGameState(video);
+            GameObject go = GameObject.Find("GameManager");
+            var freePlayState = go.GetComponent<FreePlayState>();
+            gmMan.PushGameState(freePlayState);
         }
 
     }
@@ -26,9 +26,9 @@ public class ADeckOfCardsMenuUI : MonoBehaviour {
         PSGameStateManager gmMan = PSGlobals.GetManager<PSGameStateManager>();
         if (gmMan != null)
         {
-            GameObject go = GameObject.Find("GameManager") as GameObject;
-            var video = go.GetComponent<HighOrLowState>();
-            gmMan.PushGameState(video);
+            GameObject go = GameObject.Find("GameManager");
+            var highOrLowState = go.GetComponent<HighOrLowState>();
+            gmMan.PushGameState(highOrLowState);
         }
 
     }
