@@ -48,7 +48,7 @@ namespace Ixlaria
         // The Amount value will be tweened to the changedAmount
         public virtual void SetDisplayAmount(long changedAmount)
         {
-            DOTween.To(() => tweenedAmount, dw, changedAmount, 0.5f);
+            DOTween.To(() => tweenedAmount, SetTweenedAmount, changedAmount, 0.5f);
         }
 
         // The Amount value will be set to the changedAmount immediately with no tween
@@ -57,7 +57,7 @@ namespace Ixlaria
             tweenedAmount = changedAmount;
         }
 
-        private void dw(long x)
+        private void SetTweenedAmount(long x)
         {
             tweenedAmount = x;
         }
