@@ -69,9 +69,9 @@ public class WheelBonusFlipper : MonoBehaviour
 	{
 		// 9 degree notches on wheel
 		flipperRatio = (wheelInfo.currentAngle % degreesBetweenNotches) / degreesBetweenNotches;
-		float retMe = flipperRatio * flippeMaxAngle;
+		float flipperAngle = flipperRatio * flippeMaxAngle;
 
-		transform.localEulerAngles = new Vector3( 0f, 0f, retMe);
+		transform.localEulerAngles = new Vector3( 0f, 0f, flipperAngle);
 
 		lastNotch = currentNotch;
 		currentNotch = Mathf.FloorToInt( wheelInfo.currentAngle / degreesBetweenNotches );

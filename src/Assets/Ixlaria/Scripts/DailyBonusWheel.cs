@@ -42,10 +42,10 @@ public class DailyBonusWheel : WheelBonusCore {
 
 	public void Stop() {
 		System.Random rnd = new System.Random ();
-		int wallNum = rnd.Next (0, 10);
+		int wedgeIndex = rnd.Next (0, 10);
 		if (IsSpinning ()) {
 			
-			StartCoroutine (StopSpinAtWedgeIndex (wallNum));
+			StartCoroutine (StopSpinAtWedgeIndex (wedgeIndex));
 			
 		}
 	}
