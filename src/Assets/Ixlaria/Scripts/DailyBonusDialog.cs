@@ -101,8 +101,8 @@ public class DailyBonusDialog : MonoBehaviour {
 	public void OnCollect() {
 
 		DailyBonusManager.Instance.CollectBonus ();
-		PSInventory manager = PSGlobals.GetManager<PSPlayer>().GetInventory( "currency" );
-		manager.Add ("coin", resultTotal);
+		PSInventory inventory = PSGlobals.GetManager<PSPlayer>().GetInventory( "currency" );
+		inventory.Add ("coin", resultTotal);
 		PSApplication.SaveProfileToPrefs ();
 		PSUIManager.Instance.CloseDialog (this.gameObject);
 	}
@@ -115,8 +115,8 @@ public class DailyBonusDialog : MonoBehaviour {
 	
 	private void OnDoubleBonusComplete() {
 		DailyBonusManager.Instance.CollectBonus ();
-		PSInventory manager = PSGlobals.GetManager<PSPlayer>().GetInventory( "currency" );
-		manager.Add ("coin", resultTotal*2);
+		PSInventory inventory = PSGlobals.GetManager<PSPlayer>().GetInventory( "currency" );
+		inventory.Add ("coin", resultTotal*2);
 		PSApplication.SaveProfileToPrefs ();
 		PSUIManager.Instance.CloseDialog (this.gameObject);
 	}
