@@ -58,10 +58,10 @@ namespace Ixlaria
             PSUIManager.Instance.EnableDooberSize = true;
             PSUIManager.Instance.AnimateBonusCollection("coin", amount, amount / 10, buttonLabel.transform.position);
 
-            string bonusTimeInt = DateTime.UtcNow.AddSeconds(PSConstants.BonusTime).Ticks.ToString();
-            PlayerPrefs.SetString("bonus_time", bonusTimeInt);
+            string bonusTimeStr = DateTime.UtcNow.AddSeconds(PSConstants.BonusTime).Ticks.ToString();
+            PlayerPrefs.SetString("bonus_time", bonusTimeStr);
 
-            long differenceInTicks = Convert.ToInt64(bonusTimeInt) - DateTime.UtcNow.Ticks;
+            long differenceInTicks = Convert.ToInt64(bonusTimeStr) - DateTime.UtcNow.Ticks;
 
             TimeSpan ts = TimeSpan.FromTicks(differenceInTicks);
 
