@@ -173,7 +173,7 @@ namespace Ixlaria
             }
             else
             {
-                GameObject obj = GameObject.Find((string)PSConfig.GetSetting("DooberToEntityPath"));
+                GameObject obj = GameObject.Find(PSConfig.GetSetting("DooberToEntityPath"));
                 if (obj != null)
                 {
                     Camera cam = GameObject.Find("Main Camera").GetComponent<Camera>();
