@@ -17,8 +17,7 @@ namespace Ixlaria
         /// </summary>
         public PSHudResourceDisplay GetHudDisplayForResourceName(string resourceName)
         {
-            PSHudResourceDisplay[] displays = ResourceDisplays;
-            foreach (PSHudResourceDisplay display in displays)
+            foreach (PSHudResourceDisplay display in ResourceDisplays)
             {
                 if (display.ResourceName == resourceName)
                 {
