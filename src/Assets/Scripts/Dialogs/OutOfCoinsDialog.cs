@@ -13,8 +13,8 @@ namespace Ixlaria
 		{
 			Debug.Log("Start OutOfCoinsDialog");
 
-			PSInventory map = PSGlobals.GetManager<PSPlayer>().GetInventory("currency");
-			long coins = map.GetCount("coin");
+			PSInventory inventory = PSGlobals.GetManager<PSPlayer>().GetInventory("currency");
+			long coins = inventory.GetCount("coin");
 			UnityEngine.Analytics.Analytics.CustomEvent("economy.outOfCurrency", new System.Collections.Generic.Dictionary<string, object>
 			  {
 				  { "coin", coins }
@@ -41,8 +41,8 @@ namespace Ixlaria
 				okButton.gameObject.SetActive(true);
 				okButton.onClick.AddListener(delegate ()
 				{
-					PSInventory map = PSGlobals.GetManager<PSPlayer>().GetInventory("currency");
-					long coins = map.GetCount("coin");
+					PSInventory inventory = PSGlobals.GetManager<PSPlayer>().GetInventory("currency");
+					long coins = inventory.GetCount("coin");
 					UnityEngine.Analytics.Analytics.CustomEvent("economy.openIAPFromOutOfCoins", new System.Collections.Generic.Dictionary<string, object>
 					  {
 						  { "coin", coins }

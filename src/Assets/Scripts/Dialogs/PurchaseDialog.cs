@@ -39,8 +39,8 @@ namespace Ixlaria
 		public static void PurchaseDialog_Show()
 		{
 			Debug.Log("PurchaseDialog_Show");
-			PSInventory map = PSGlobals.GetManager<PSPlayer>().GetInventory("currency");
-			long coins = map.GetCount("coin");
+			PSInventory inventory = PSGlobals.GetManager<PSPlayer>().GetInventory("currency");
+			long coins = inventory.GetCount("coin");
 
 			PurchaseDialog purchaseDialog = PSUIManager.Instance.OpenCustomDialog<PurchaseDialog>();
 

@@ -71,11 +71,11 @@ namespace Ixlaria
             PurchaseStats.AddPurchase(product.definition.id);
 
             //Analytics logging for purchase
-            string test = "economy.completePurchase";
+            string eventName = "economy.completePurchase";
             Dictionary<string,object> param = new Dictionary<string, object>();
             param.Add("productId", product.definition.id);
             param.Add("location", lastLocation);
-            Analytics.CustomEvent(test, param);
+            Analytics.CustomEvent(eventName, param);
 
             //Appsflyer logging for purchase
             Dictionary <string, string> eventInfo = new Dictionary<string, string>();
@@ -101,17 +101,17 @@ namespace Ixlaria
 
         public void OnPurchaseFailed(UnityEngine.Purchasing.Product product, PurchaseFailureReason failureReason)
         {
-            TapjoyAwardDialog successView = PSUIManager.Instance.OpenCustomDialog<TapjoyAwardDialog>();
-            successView.titleLabel.text = "Purchasing Not Available";
-            successView.summaryLabel.text = "We were unable to process your request. Please check your connection or try again in 30 minutes";
+            TapjoyAwardDialog failureDialog = PSUIManager.Instance.OpenCustomDialog<TapjoyAwardDialog>();
+            failureDialog.titleLabel.text = "Purchasing Not Available";
+            failureDialog.summaryLabel.text = "We were unable to process your request. Please check your connection or try again in 30 minutes";
         }
 
         private static void UpdatePurchaseStats(UnityEngine.Purchasing.Product product) {
 
             if (PlayerPrefs.HasKey("purchase_max"))
             {
-                var test = PlayerPrefs.GetFloat("purchase_max");
-                if (Decimal.ToSingle(product.metadata.localizedPrice) > test)
+                var purchaseMax = PlayerPrefs.GetFloat("purchase_max");
+                if (Decimal.ToSingle(product.metadata.localizedPrice) > purchaseMax)
                 {
                     PlayerPrefs.SetFloat("purchase_max", Decimal.ToSingle(product.metadata.localizedPrice));
                 }
