@@ -201,8 +201,8 @@ namespace Ixlaria
                 PlayerPrefs.SetString("facebook_token", accessToken.TokenString);
 
 				if (PlayerPrefs.HasKey("facebook_login_count")) {
-					int currMax = PlayerPrefs.GetInt ("facebook_login_count");
-					PlayerPrefs.SetInt ("facebook_login_count", currMax + 1);
+					int loginCount = PlayerPrefs.GetInt ("facebook_login_count");
+					PlayerPrefs.SetInt ("facebook_login_count", loginCount + 1);
 				} else {
 					// user has no login count
 					PlayerPrefs.SetInt ("facebook_login_count", 1);
@@ -268,8 +268,8 @@ namespace Ixlaria
 				Debug.Log (result.RawResult);
 				object data;
 				if (result.ResultDictionary.TryGetValue ("data", out data)) {
-					List<object> requests = (List<object>)data;
-					CacheFriends (requests);
+					List<object> friends = (List<object>)data;
+					CacheFriends (friends);
 				}
 			}
 		}
@@ -432,10 +432,10 @@ namespace Ixlaria
                 Dictionary<string, object> reqInfo = request as Dictionary<string, object>;
 
                 // there's a chance we're doing this twice, for now protect against it by searching for the cached data
-                string facebookID = reqInfo["id"] as string;
+                string requestID = reqInfo["id"] as string;
                 
                 // save to dictionary
-                Requests[facebookID] = request;
+                Requests[requestID] = request;
             }
 		}
         private void CacheFriends(List<object> newFriends)
@@ -550,12 +550,12 @@ namespace Ixlaria
 				});
 		}
 
-        public void SendGiftRequest(string appUsers)
+        public void SendGiftRequest(string friendId)
         {
             string message = "Gift free coins to your friends!";
 
             List<string> requestTo = new List<string>();
-            requestTo.Add(appUsers);
+            requestTo.Add(friendId);
             FB.AppRequest(message, requestTo, null, null, 0, "Credits", "Send Credits to your friends", delegate (IAppRequestResult result)
             {
                 if (result.Error != null) {
@@ -575,15 +575,15 @@ namespace Ixlaria
                         {
                            currentFriendsSent = PlayerPrefsX.GetStringArray("sent_gifts");
                         }
-                        var currentFriendsSentArray = new List<string>();
+                        var currentFriendsSentList = new List<string>();
                         if (currentFriendsSent != null && currentFriendsSent.Length > 0) {
-                            currentFriendsSentArray = new List<string>(currentFriendsSent);
+                            currentFriendsSentList = new List<string>(currentFriendsSent);
                         }
                         foreach (string facebookID in result.To)
                         {
                             string timeToSendAgain = (DateTime.UtcNow.AddSeconds(PSGiftManager.GiftTime).Ticks.ToString());
                             string identifierString = facebookID + "_" + timeToSendAgain;
-                            currentFriendsSentArray.Add(identifierString);
+                            currentFriendsSentList.Add(identifierString);
 
                             Debug.Log("Completed sending gifts to user " + facebookID);
                             SendGiftCell[] friendCells = FindObjectsOfType<SendGiftCell>();
@@ -600,9 +600,9 @@ namespace Ixlaria
                         FindObjectOfType<SendGiftsDialog>().UpdateCellDisplay();
 
 
-                        if (currentFriendsSentArray.Count > 0)
+                        if (currentFriendsSentList.Count > 0)
                         {
-                            PlayerPrefsX.SetStringArray("sent_gifts", currentFriendsSentArray.ToArray());
+                            PlayerPrefsX.SetStringArray("sent_gifts", currentFriendsSentList.ToArray());
                             PlayerPrefs.Save();
 
                         }
