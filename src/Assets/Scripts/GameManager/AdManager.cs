@@ -144,9 +144,9 @@ namespace Ixlaria
 		{
 			Debug.Log("RewardedVideoAdShowFailedEvent " + error.ToString());
 			rewardCallback = null;
-			TapjoyAwardDialog awarDialog = PSUIManager.Instance.OpenCustomDialog<TapjoyAwardDialog>();
-			awarDialog.titleLabel.text = "No Videos Available";
-			awarDialog.summaryLabel.text = "Please try again later";
+			TapjoyAwardDialog awardDialog = PSUIManager.Instance.OpenCustomDialog<TapjoyAwardDialog>();
+			awardDialog.titleLabel.text = "No Videos Available";
+			awardDialog.summaryLabel.text = "Please try again later";
 
 		}
 		#endregion
@@ -282,9 +282,9 @@ namespace Ixlaria
             else
             {
                 rewardCallback = null;
-                TapjoyAwardDialog awarDialog = PSUIManager.Instance.OpenCustomDialog<TapjoyAwardDialog>();
-                awarDialog.titleLabel.text = "No Videos Available";
-                awarDialog.summaryLabel.text = "Please try again later";
+                TapjoyAwardDialog awardDialog = PSUIManager.Instance.OpenCustomDialog<TapjoyAwardDialog>();
+                awardDialog.titleLabel.text = "No Videos Available";
+                awardDialog.summaryLabel.text = "Please try again later";
             }
         }
 		// show the beta promo on startup
@@ -396,9 +396,9 @@ namespace Ixlaria
 			}
 			else
 			{
-				TapjoyAwardDialog awarDialog = PSUIManager.Instance.OpenCustomDialog<TapjoyAwardDialog>();
-				awarDialog.titleLabel.text = "No Games Available";
-				awarDialog.summaryLabel.text = "Please try again later";
+				TapjoyAwardDialog awardDialog = PSUIManager.Instance.OpenCustomDialog<TapjoyAwardDialog>();
+				awardDialog.titleLabel.text = "No Games Available";
+				awardDialog.summaryLabel.text = "Please try again later";
 			}
 		}
 

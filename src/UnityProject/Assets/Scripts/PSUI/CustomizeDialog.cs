@@ -16,8 +16,8 @@ public class CustomizeDialog : MonoBehaviour
         {
             string showedBackName = PlayerPrefs.GetString("video_poker_card_back");
 
-            var tmplist = cardBackGroup.GetComponentsInChildren<Toggle>();
-            foreach (Toggle t in tmplist)
+            var toggles = cardBackGroup.GetComponentsInChildren<Toggle>();
+            foreach (Toggle t in toggles)
             {
                 Debug.Log("Check Toggle " + t.name + " " + showedBackName);
                 if (t.name == showedBackName)
@@ -29,8 +29,8 @@ public class CustomizeDialog : MonoBehaviour
         else
         {
             Debug.LogWarning("video_poker_card_back not set properly");
-            var tmplist = cardBackGroup.GetComponentsInChildren<Toggle>();
-            foreach (Toggle t in tmplist)
+            var toggles = cardBackGroup.GetComponentsInChildren<Toggle>();
+            foreach (Toggle t in toggles)
             {
                 if (t.isOn)
                 {
@@ -42,14 +42,14 @@ public class CustomizeDialog : MonoBehaviour
 
         if (PlayerPrefs.HasKey("video_poker_background_color"))
         {
-            Color cv = PlayerPrefsX.GetColor("video_poker_background_color");
-            var tmplist = backgroundColorGroup.GetComponentsInChildren<Toggle>();
-            foreach (Toggle t in tmplist)
+            Color savedColor = PlayerPrefsX.GetColor("video_poker_background_color");
+            var toggles = backgroundColorGroup.GetComponentsInChildren<Toggle>();
+            foreach (Toggle t in toggles)
             {
-                var tt = t.GetComponentsInChildren<Image>()[0];
-                var c = tt.color;
-                Debug.Log("Check Toggle " + c + " " + cv);
-                if (c == cv)
+                var image = t.GetComponentsInChildren<Image>()[0];
+                var color = image.color;
+                Debug.Log("Check Toggle " + color + " " + savedColor);
+                if (color == savedColor)
                 {
                     t.isOn = true;
                 }
@@ -58,14 +58,14 @@ public class CustomizeDialog : MonoBehaviour
         else
         {
             Debug.LogWarning("video_poker_background_color not set properly");
-            var tmplist = backgroundColorGroup.GetComponentsInChildren<Toggle>();
-            foreach (Toggle t in tmplist)
+            var toggles = backgroundColorGroup.GetComponentsInChildren<Toggle>();
+            foreach (Toggle t in toggles)
             {
                 if (t.isOn)
                 {
-                    var tt = t.GetComponentsInChildren<Image>()[0];
-                    var c = tt.color;
-                    PlayerPrefsX.SetColor("video_poker_background_color", c);
+                    var image = t.GetComponentsInChildren<Image>()[0];
+                    var color = image.color;
+                    PlayerPrefsX.SetColor("video_poker_background_color", color);
                 }
             }
         }
@@ -135,9 +135,9 @@ public class CustomizeDialog : MonoBehaviour
     {
         if (selectedColorToggle.isOn)
         {
-            var tmp = selectedColorToggle.GetComponentsInChildren<Image>();
-            var tmp1 = tmp[0];
-            var selectedColor = tmp1.color;
+            var images = selectedColorToggle.GetComponentsInChildren<Image>();
+            var image = images[0];
+            var selectedColor = image.color;
             Debug.Log("OnBackgroundColorSelect " + selectedColorToggle.name + " " + selectedColor);
             PlayerPrefsX.SetColor("video_poker_background_color", selectedColor);
             PlayerPrefs.Save();

@@ -14,7 +14,7 @@ namespace Ixlaria
         public void SendSupportEmail()
         {
             string emailaddress = "support@game.example";
-            string email = MyEscapeURL("Rating Feedback");
+            string subject = MyEscapeURL("Rating Feedback");
 
             string userId = string.Empty;
             if (PlayerPrefs.HasKey("user_id"))
@@ -30,7 +30,7 @@ namespace Ixlaria
                 "Device Model: " + SystemInfo.deviceModel + "\n" +
                 "Operating System: " + SystemInfo.operatingSystem);
             Debug.Log("send support email");
-            Application.OpenURL("mailto:" + emailaddress + "?subject=" + email + "&body=" + body);
+            Application.OpenURL("mailto:" + emailaddress + "?subject=" + subject + "&body=" + body);
         }
 
 
