@@ -168,8 +168,7 @@ namespace Ixlaria
         {
             if(PlayerPrefs.HasKey("purchase_max"))
             {
-                var value = PlayerPrefs.GetFloat("purchase_max");
-                return value;
+                return PlayerPrefs.GetFloat("purchase_max");
             }
             return 0f;
         }
@@ -178,8 +177,7 @@ namespace Ixlaria
         {
             if (PlayerPrefs.HasKey("purchase_total_amount"))
             {
-                var value = PlayerPrefs.GetFloat("purchase_total_amount");
-                return value;
+                return PlayerPrefs.GetFloat("purchase_total_amount");
             }
             return 0f;
         }
@@ -188,8 +186,7 @@ namespace Ixlaria
         {
             if (PlayerPrefs.HasKey("purchase_total_count"))
             {
-                var value = PlayerPrefs.GetInt("purchase_total_count");
-                return value;
+                return PlayerPrefs.GetInt("purchase_total_count");
             }
             return 0;
         }
@@ -198,8 +195,7 @@ namespace Ixlaria
         {
             if (PlayerPrefs.HasKey("purchase_average"))
             {
-                var value = PlayerPrefs.GetFloat("purchase_average");
-                return value;
+                return PlayerPrefs.GetFloat("purchase_average");
             }
             return 0f;
         }

@@ -645,8 +645,7 @@ namespace Ixlaria
 
         public FacebookFriendData[] GetSuggestedFriends()
         {
-            FacebookFriendData[] suggestedFriends = null;
-            return suggestedFriends;
+            return null;
         }
             
         // Update is called once per frame

@@ -35,13 +35,11 @@ public class PurchaseStats : MonoBehaviour {
 	}
 
 	public static double GetTotalPurchases() {
-		double ReturnValue = 0;
-		return ReturnValue;
+		return 0;
 	}
 
 	public static double GetAveragePurchase() {
-		double ReturnValue = 0;
-		return ReturnValue;
+		return 0;
 	}
 
 	public static void AddPurchase(string itemId) {

@@ -76,9 +76,7 @@ namespace Ixlaria
 
         public string getTestDataString()
         {
-            string json = "{ \"user_support_awards\" : {\"bed3eee0-7919-4d88-b07b-da29bfcb3548\" : { \"72\" : { \"message\" : \"i win!\", \"amount\" : 1000 }, \"42\" : { \"message\" : \"i lose!\", \"amount\" : 2000 } }, \"fb55b844-58ba-40cb-bedc-09afa9d599b6\" : { \"91\" : { \"message\" : \"i win!\", \"amount\" : 1000 }, \"19\" : { \"message\" : \"i lose!\", \"amount\" : 2000 } } } }";
-
-            return json;
+            return "{ \"user_support_awards\" : {\"bed3eee0-7919-4d88-b07b-da29bfcb3548\" : { \"72\" : { \"message\" : \"i win!\", \"amount\" : 1000 }, \"42\" : { \"message\" : \"i lose!\", \"amount\" : 2000 } }, \"fb55b844-58ba-40cb-bedc-09afa9d599b6\" : { \"91\" : { \"message\" : \"i win!\", \"amount\" : 1000 }, \"19\" : { \"message\" : \"i lose!\", \"amount\" : 2000 } } } }";
         }
 
 
