@@ -352,7 +352,7 @@ namespace Ixlaria
                 string[] splits = sentFacebookIDAndTime.Split('_');
                 if (splits[0] == userId)
                 {
-                    string timeString = splits[1].ToString();
+                    string timeString = splits[1];
                     long timeRemaining = Convert.ToInt64(timeString) - DateTime.UtcNow.Ticks;
                     if (TimeSpan.FromTicks(timeRemaining).TotalSeconds > 0)
                     {

@@ -72,7 +72,7 @@ public class CustomizeDialog : MonoBehaviour
 
         if (PlayerPrefs.HasKey("video_poker_deal_speed"))
         {
-            dealSpeedSetting.value = (float)PlayerPrefs.GetInt("video_poker_deal_speed");
+            dealSpeedSetting.value = PlayerPrefs.GetInt("video_poker_deal_speed");
         }
         else
         {
